@@ -23,9 +23,10 @@ public class AwardEffect : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Currently yields nothing, so the signal has no visible effect.
+	/// Emits one burst of the award particles.
 	/// </summary>
 	IEnumerator Play() {
+		effect.Emit();
 		yield break;
 	}
 }

@@ -14,6 +14,7 @@ public class FightFlow : MonoBehaviour {
 
     private void Start() {
         GameController.get.signalEvent += Signal;
+        SendStateSignal(chooseOpponentState);
     }
 
     void OnDisable() {
@@ -23,12 +24,15 @@ public class FightFlow : MonoBehaviour {
     }
 
     /// <summary>
-    /// Signals arrive as "s_" plus a state name; only ChooseOpponent and EndFight are acted on
-    /// here, all other signals are ignored.
+    /// Signals arrive as "s_" plus a state name. The arena's start sends ChooseOpponent, which
+    /// starts the combat; a won or lost fight (sent with player1's template appended) leads on to
+    /// EndFight, which shows the end screen. All other signals are ignored.
     /// </summary>
     private void Signal(string signal) {
         if (SignalMatchesState(signal, chooseOpponentState)) {
             FightController.get.StartCombat();
+        } else if (signal.StartsWith("s_" + fightWonState + "_") || signal.StartsWith("s_" + fightLostState + "_")) {
+            SendStateSignal(endFightState);
         } else if (SignalMatchesState(signal, endFightState)) {
             StartCoroutine(ShowEndScreenDelayed(0.5f));
         }

@@ -394,8 +394,7 @@ public class Glatorian : Agent
 		if (!animationController.IsPlaying(backwardsAnimation))
 			BlendAnimation(backwardsAnimation, blendTime);
 
-		// Backward speed comes from template.movement.speed.normal, not combatBackwardsSpeed.
-		position += TransformDirection(Vector3.back) * Time.deltaTime * template.movement.speed.normal;
+		position += TransformDirection(Vector3.back) * Time.deltaTime * combatBackwardsSpeed;
 	}
 
 	public void StartParry()

@@ -223,12 +223,12 @@ public class GlatorianFightAI : MonoBehaviour
         // Parry is released each frame unless parrying or healing, since both of those hold the
         // parry.
         if (state != AIState.DEFEND_PARRY && state != AIState.HEAL)
-            FightController.get.StopParry();
+            FightController.get.StopParry(true);
 
         // The thornax fires as soon as the state leaves CHARGE_THORNAX, so leaving a charge always
         // releases the shot.
         if (state != AIState.CHARGE_THORNAX)
-            FightController.get.ThornaxAttack();
+            FightController.get.ThornaxAttack(true);
 
         // Every frame runs the action for repeating states; one-shot states act only on the frame
         // they are entered.
@@ -237,11 +237,11 @@ public class GlatorianFightAI : MonoBehaviour
             switch (state)
             {
                 case AIState.DEFEND_AGGRESSIVE:
-                    FightController.get.LightAttack();
+                    FightController.get.LightAttack(true);
                     break;
                 case AIState.DEFEND_PARRY:
                     if (!me.isParrying)
-                        FightController.get.StartParry();
+                        FightController.get.StartParry(true);
                     else
                     {
                         break;
@@ -249,42 +249,42 @@ public class GlatorianFightAI : MonoBehaviour
                     break;
                 case AIState.DEFEND_DODGE:
                     if (!me.isDodging)
-                        FightController.get.Dodge();
+                        FightController.get.Dodge(true);
                     else
                     {
                         break;
                     }
                     break;
                 case AIState.FIRE_THORNAX:
-                    FightController.get.ThornaxAttack();
+                    FightController.get.ThornaxAttack(true);
                     break;
                 case AIState.CHARGE_THORNAX:
-                    FightController.get.ChargeThornax();
+                    FightController.get.ChargeThornax(true);
                     break;
                 case AIState.WANDER_FORWARD:
-                    FightController.get.MoveForward();
+                    FightController.get.MoveForward(true);
                     break;
                 case AIState.WANDER_BACKWARD:
-                    FightController.get.MoveBackward();
+                    FightController.get.MoveBackward(true);
                     break;
                 case AIState.LIGHT_ATTACK:
-                    FightController.get.LightAttack();
+                    FightController.get.LightAttack(true);
                     break;
                 case AIState.HEAVY_ATTACK:
-                    FightController.get.HeavyAttack();
+                    FightController.get.HeavyAttack(true);
                     break;
                 case AIState.MOVE_TO_LIGHT:
-                    FightController.get.MoveForward();
+                    FightController.get.MoveForward(true);
                     break;
                 case AIState.MOVE_TO_MELEE:
-                    FightController.get.MoveForward();
+                    FightController.get.MoveForward(true);
                     break;
                 case AIState.MOVE_TO_RANGED:
-                    FightController.get.MoveBackward();
+                    FightController.get.MoveBackward(true);
                     break;
                 case AIState.HEAL:
                     if (!me.isParrying)
-                        FightController.get.StartParry();
+                        FightController.get.StartParry(true);
                     else
                     {
                         break;
@@ -470,35 +470,35 @@ public class GlatorianFightAI : MonoBehaviour
     void UpdateInput()
     {
         if (Input.GetKeyDown(thornax))
-            FightController.get.ChargeThornax();
+            FightController.get.ChargeThornax(true);
         if (Input.GetKeyUp(thornax))
-            FightController.get.ThornaxAttack();
+            FightController.get.ThornaxAttack(true);
 
         if (Input.GetKeyDown(heavy))
-            FightController.get.HeavyAttack();
+            FightController.get.HeavyAttack(true);
         if (Input.GetKeyDown(light))
-            FightController.get.LightAttack();
+            FightController.get.LightAttack(true);
 
         if (Input.GetKeyDown(up))
-            FightController.get.DodgeIn();
+            FightController.get.DodgeIn(true);
         if (Input.GetKeyDown(down))
-            FightController.get.DodgeOut();
+            FightController.get.DodgeOut(true);
 
         if (Input.GetKey(parry))
-            FightController.get.StartParry();
+            FightController.get.StartParry(true);
         if (Input.GetKeyUp(parry))
-            FightController.get.StopParry();
+            FightController.get.StopParry(true);
 
         if (Input.GetKey(right))
-            FightController.get.MoveRight();
+            FightController.get.MoveRight(true);
         else if (Input.GetKey(left))
-            FightController.get.MoveLeft();
+            FightController.get.MoveLeft(true);
 
         // Movement stops only when neither direction key is still held, so letting go of one while
         // the other is down keeps moving.
         if (Input.GetKeyUp(right) || Input.GetKeyUp(left))
             if (!Input.GetKey(right) && !Input.GetKey(left))
-                FightController.get.StopMove();
+                FightController.get.StopMove(true);
     }
 
     void DebugLog(object o)

@@ -93,6 +93,7 @@ public partial class MouseController : MonoBehaviour {
 	
 	void Init()
 	{
+		canMove = true;
 	}
 	
 	public bool canMove { 

@@ -500,6 +500,8 @@ public class ShowRoom : MonoBehaviour
 
 	void ShowAwardEffect()
 	{
+		GameController.get.SendSignal("ShowAwardEffect");
+
 		bool found = false;
 		Award award;
 

@@ -70,6 +70,11 @@ public class SpikeController : MiniGame
 
 	private TimeSpan playTime;
 
+	/// <summary>
+	/// The length of a match in seconds.
+	/// </summary>
+	public float matchLength = 120f;
+
 	public override string continueButtonTexture
 	{
 		get { return "Spikeball"; }
@@ -129,6 +134,7 @@ public class SpikeController : MiniGame
 	// Use this for initialization
 	void Start()
 	{
+		playerInput = FindObjectOfType(typeof(SpikeInput)) as SpikeInput;
 		StartCombat();
 	}
 
@@ -167,11 +173,19 @@ public class SpikeController : MiniGame
 		// glatorian.
 		SpawnTeam(team2);
 		SpawnTeam(team1);
+		ResetTeam(team1, Vector3.forward);
+		ResetTeam(team2, Vector3.back);
 		playerInput.glatorian = team1.players[0];
+		playTime = TimeSpan.FromSeconds(matchLength);
+		leftScoreRect = new Rect(0, 0, scoreBoardBackground.width / 4f, scoreBoardBackground.height);
+		timerRect = new Rect(scoreBoardBackground.width / 4f, 0, scoreBoardBackground.width / 2f, scoreBoardBackground.height);
+		rightScoreRect = new Rect(scoreBoardBackground.width * 3 / 4f, 0, scoreBoardBackground.width / 4f, scoreBoardBackground.height);
+		guiBlock = GUIController.@get.ShowBlock(new GUIController.DrawCustomBlock(DrawGUI));
 
 		// Waits for the 3-second countdown; the ball spawns and the AI starts only after it ends.
 		yield return StartCoroutine(DoCountdown(TimeSpan.FromSeconds(3f)));
 		SpawnThornax(Vector3.zero);
+		CameraController.@get.SetPrimaryBehaviour(new ShowSphere(GetInterestSphere));
 		
 		// The controlled glatorian keeps its AI off so it isn't driven by both AI and input.
 		foreach(SpikeGlatorian glatorian in team1.players + team2.players)

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Plays the game's sounds by name. Lives across scenes.
+/// </summary>
+public class AudioController : MonoBehaviour
+{
+	private static AudioController instance;
+
+	public static AudioController get
+	{
+		get
+		{
+			if (instance == null) {
+				GameObject go = new GameObject("AudioController");
+				DontDestroyOnLoad(go);
+				instance = go.AddComponent(typeof(AudioController)) as AudioController;
+			}
+			return instance;
+		}
+	}
+
+	private AudioSource source;
+	private Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
+
+	/// <summary>
+	/// The volume of everything heard.
+	/// </summary>
+	public float masterVolume
+	{
+		get { return AudioListener.volume; }
+		set { AudioListener.volume = Mathf.Clamp01(value); }
+	}
+
+	void Awake()
+	{
+		instance = this;
+		source = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
+	}
+
+	/// <summary>
+	/// Plays the named sound once; a sound with no clip file plays a silent placeholder of that name.
+	/// </summary>
+	public void PlaySound(string name)
+	{
+		AudioClip clip;
+		if (!clips.TryGetValue(name, out clip) || clip == null) {
+			clip = Resources.Load(name, typeof(AudioClip)) as AudioClip;
+			if (clip == null) {
+				clip = AudioClip.Create(name, 44100, 1, 44100, false);
+			}
+			clips[name] = clip;
+		}
+		source.PlayOneShot(clip);
+	}
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// A plain callback, e.g. for a notification button.
+/// </summary>
+public delegate void CallBack();

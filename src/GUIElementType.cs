@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of GUI element GUIUtilities can draw.
+/// </summary>
+public enum GUIElementType
+{
+	LABEL
+}

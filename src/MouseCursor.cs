@@ -1,0 +1,12 @@
+/// <summary>
+/// The cursors the MouseController shows.
+/// </summary>
+public enum MouseCursor
+{
+	NONE,
+	DEFAULT,
+	WALK,
+	TALK,
+	CHANGE_SCENE,
+	UNAVAILABLE
+}

@@ -1,0 +1,154 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A grid of walkable nodes over the top faces of the given areas, with paths between them.
+/// </summary>
+public class PathMesh
+{
+	/// <summary>
+	/// How far above or below a node a point may be and still be on it.
+	/// </summary>
+	const float maxHeightDifference = 1f;
+
+	private PathNode[,] nodes;
+	private Vector3 origin;
+	private float nodeSize;
+
+	public PathMesh(Collider[] areas, float nodeSize)
+	{
+		this.nodeSize = nodeSize;
+		if (areas.Length == 0) {
+			nodes = new PathNode[0, 0];
+			return;
+		}
+		Bounds all = areas[0].bounds;
+		foreach (Collider area in areas) {
+			all.Encapsulate(area.bounds);
+		}
+		origin = all.min;
+		int width = Mathf.CeilToInt(all.size.x / nodeSize);
+		int depth = Mathf.CeilToInt(all.size.z / nodeSize);
+		nodes = new PathNode[width, depth];
+		for (int x = 0; x < width; x++) {
+			for (int z = 0; z < depth; z++) {
+				float cx = origin.x + (x + 0.5f) * nodeSize;
+				float cz = origin.z + (z + 0.5f) * nodeSize;
+				// The highest area under the cell's centre is the one walked on.
+				foreach (Collider area in areas) {
+					Bounds b = area.bounds;
+					if (cx >= b.min.x && cx <= b.max.x && cz >= b.min.z && cz <= b.max.z
+					    && (nodes[x, z] == null || b.max.y > nodes[x, z].position.y)) {
+						nodes[x, z] = new PathNode(new Vector3(cx, b.max.y, cz));
+					}
+				}
+			}
+		}
+		for (int x = 0; x < width; x++) {
+			for (int z = 0; z < depth; z++) {
+				if (nodes[x, z] == null) {
+					continue;
+				}
+				for (int dx = -1; dx <= 1; dx++) {
+					for (int dz = -1; dz <= 1; dz++) {
+						PathNode other = GetNode(x + dx, z + dz);
+						if ((dx != 0 || dz != 0) && other != null) {
+							nodes[x, z].neighbours.Add(other);
+						}
+					}
+				}
+			}
+		}
+	}
+
+	PathNode GetNode(int x, int z)
+	{
+		if (x < 0 || z < 0 || x >= nodes.GetLength(0) || z >= nodes.GetLength(1)) {
+			return null;
+		}
+		return nodes[x, z];
+	}
+
+	/// <summary>
+	/// The walkable node at the point, or null; ignoreHeight looks at x and z only.
+	/// </summary>
+	public PathNode GetNodeFromPosition(Vector3 position, bool ignoreHeight)
+	{
+		PathNode node = GetNode(Mathf.FloorToInt((position.x - origin.x) / nodeSize), Mathf.FloorToInt((position.z - origin.z) / nodeSize));
+		if (node != null && !ignoreHeight && Mathf.Abs(node.position.y - position.y) > maxHeightDifference) {
+			return null;
+		}
+		return node;
+	}
+
+	/// <summary>
+	/// The points to walk through from start to end (end being the last), or null when end
+	/// cannot be reached. A start off the grid walks straight to the nearest node first.
+	/// </summary>
+	public List<Vector3> FindPath(Vector3 start, Vector3 end)
+	{
+		PathNode goal = GetNodeFromPosition(end, true);
+		PathNode first = GetNodeFromPosition(start, true);
+		if (goal == null) {
+			return null;
+		}
+		if (first == null) {
+			first = GetNearestNode(start);
+		}
+
+		// Dijkstra over the grid; grids here are small, so the open list is a plain list.
+		Dictionary<PathNode, float> cost = new Dictionary<PathNode, float>();
+		Dictionary<PathNode, PathNode> cameFrom = new Dictionary<PathNode, PathNode>();
+		List<PathNode> open = new List<PathNode>();
+		cost[first] = 0f;
+		open.Add(first);
+		while (open.Count > 0) {
+			PathNode current = open[0];
+			foreach (PathNode node in open) {
+				if (cost[node] < cost[current]) {
+					current = node;
+				}
+			}
+			open.Remove(current);
+			if (current == goal) {
+				break;
+			}
+			foreach (PathNode next in current.neighbours) {
+				float newCost = cost[current] + Vector3.Distance(current.position, next.position);
+				if (!cost.ContainsKey(next) || newCost < cost[next]) {
+					if (!cost.ContainsKey(next)) {
+						open.Add(next);
+					}
+					cost[next] = newCost;
+					cameFrom[next] = current;
+				}
+			}
+		}
+		if (!cost.ContainsKey(goal)) {
+			return null;
+		}
+
+		List<Vector3> path = new List<Vector3>();
+		path.Add(end);
+		for (PathNode node = goal; cameFrom.ContainsKey(node); node = cameFrom[node]) {
+			if (node != goal) {
+				path.Insert(0, node.position);
+			}
+		}
+		if (GetNodeFromPosition(start, true) == null) {
+			path.Insert(0, first.position);
+		}
+		return path;
+	}
+
+	PathNode GetNearestNode(Vector3 position)
+	{
+		PathNode nearest = null;
+		foreach (PathNode node in nodes) {
+			if (node != null && (nearest == null || (node.position - position).sqrMagnitude < (nearest.position - position).sqrMagnitude)) {
+				nearest = node;
+			}
+		}
+		return nearest;
+	}
+}

@@ -1,0 +1,131 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The character the player walks around the talk scene, talking to ConversationAgents.
+/// </summary>
+public class Player : Agent
+{
+	const string idleAnimation = "Idle";
+	const string walkAnimation = "Walk";
+	const float blendTime = 0.2f;
+
+	private static Player instance;
+
+	public static Player get
+	{
+		get
+		{
+			if (instance == null) {
+				instance = FindObjectOfType(typeof(Player)) as Player;
+				if (instance == null) {
+					Debug.LogError(string.Format("No player found in scene {0}", Application.loadedLevelName));
+				}
+			}
+			return instance;
+		}
+	}
+
+	public float walkSpeed = 2f;
+
+	/// <summary>
+	/// How close the player walks up to someone before talking.
+	/// </summary>
+	public float talkDistance = 1.5f;
+
+	private List<Vector3> path = new List<Vector3>();
+	private ConversationAgent talkTarget;
+
+	/// <summary>
+	/// The player's puppet is on the player layer, so mouse clicks pass through it.
+	/// </summary>
+	public override void SpawnPuppet()
+	{
+		base.SpawnPuppet();
+		puppet.gameObject.layer = Globals.PlayerLayer;
+		PlayAnimation(idleAnimation);
+	}
+
+	/// <summary>
+	/// Walks to the point along the walkable ground; immediate puts the player there at once.
+	/// </summary>
+	public void MoveTo(Vector3 target, bool immediate)
+	{
+		talkTarget = null;
+		Walk(target, immediate);
+	}
+
+	/// <summary>
+	/// Walks up to the named ConversationAgent and talks with it; immediate talks at once.
+	/// </summary>
+	public void TalkTo(string agentName, bool immediate)
+	{
+		ConversationAgent agent = ConversationAgent.Find(agentName);
+		if (agent == null) {
+			Debug.LogWarning(string.Format("No conversation agent named {0}", agentName));
+			return;
+		}
+		talkTarget = agent;
+		Vector3 away = position - agent.position;
+		away.y = 0f;
+		if (immediate || away.magnitude <= talkDistance) {
+			StartTalk();
+			return;
+		}
+		Walk(agent.position + away.normalized * talkDistance * 0.8f, false);
+		// Nowhere to walk to: talk from here.
+		if (path.Count == 0) {
+			StartTalk();
+		}
+	}
+
+	void Walk(Vector3 target, bool immediate)
+	{
+		path.Clear();
+		if (immediate) {
+			position = target;
+		} else {
+			List<Vector3> found = PathFinder.get.GetMesh().FindPath(position, target);
+			if (found != null) {
+				path.AddRange(found);
+			}
+		}
+		BlendAnimation(path.Count > 0 ? walkAnimation : idleAnimation, blendTime);
+	}
+
+	void StartTalk()
+	{
+		ConversationAgent agent = talkTarget;
+		talkTarget = null;
+		path.Clear();
+		BlendAnimation(idleAnimation, blendTime);
+		LookAt(agent.position);
+		InfoController.get.SetVariable("NPC_Speak_" + agent.name);
+		agent.Talk(this);
+	}
+
+	protected override void Update()
+	{
+		base.Update();
+
+		if (path.Count > 0) {
+			Vector3 next = path[0];
+			Vector3 toNext = next - position;
+			float step = walkSpeed * Time.deltaTime;
+			LookAt(next);
+			if (toNext.magnitude <= step) {
+				position = next;
+				path.RemoveAt(0);
+				if (path.Count == 0) {
+					if (talkTarget) {
+						StartTalk();
+					} else {
+						BlendAnimation(idleAnimation, blendTime);
+					}
+				}
+			} else {
+				position += toNext.normalized * step;
+			}
+		}
+	}
+}

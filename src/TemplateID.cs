@@ -1,0 +1,14 @@
+/// <summary>
+/// The character model an agent spawns; shares members and values with GlatorianID.
+/// </summary>
+public enum TemplateID
+{
+	Skrall = 0,
+	Gresh = 1,
+	Atakus = 2,
+	Berix = 3,
+	Metus = 4,
+	Raanu = 5,
+	Tarduk = 6,
+	Zesk = 7
+}
