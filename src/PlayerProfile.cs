@@ -74,22 +74,22 @@ public class PlayerProfile : IStorable
 	public string storageID { get { return GetType().ToString(); } }
 
 	/// <summary>
-	/// Each avatar is saved in its own subdirectory, named by its id.
+	/// Each avatar is saved in its own subdirectory of Storage.directory (which ends with '/'), named by its id.
 	/// </summary>
 	public Hashtable storageData
 	{
 		get
 		{
 			Hashtable hashtable = new Hashtable();
+			Hashtable avatars = new Hashtable();
 			string directory = Storage.directory;
-			GlatorianID[] ids = new GlatorianID[_avatars.Count];
-			for (int i = 0; i < ids.Length; i++) {
-				ids[i] = _avatars[i].id;
-				Storage.directory = AvatarDirectory(directory, ids[i]);
-				Storage.Save(_avatars[i]);
+			foreach (GlatorianAvatarInfo info in _avatars) {
+				avatars[info.id.ToString()] = info.id;
+				Storage.directory = directory + info.id + "/";
+				Storage.Save(info);
 			}
 			Storage.directory = directory;
-			hashtable["avatars"] = ids;
+			hashtable["avatars"] = avatars;
 			hashtable["avatar"] = _avatar.id;
 			hashtable["mostFightWonHealth"] = mostFightWonHealth;
 			hashtable["lowestFightWonHealth"] = lowestFightWonHealth;
@@ -98,14 +98,14 @@ public class PlayerProfile : IStorable
 			hashtable["mostFightHeavyHits"] = mostFightHeavyHits;
 			hashtable["mostFightThornaxHits"] = mostFightThornaxHits;
 			hashtable["lowestSpikeWonOpponentScore"] = lowestSpikeWonOpponentScore;
-			// Flattened by rows; the row length lets a save survive a longer GlatorianID list.
-			int columns = fightOpponentDefeatedCount.GetLength(1);
-			int[] counts = new int[fightOpponentDefeatedCount.Length];
-			for (int i = 0; i < counts.Length; i++) {
-				counts[i] = fightOpponentDefeatedCount[i / columns, i % columns];
+			// Keyed "league,opponent".
+			Hashtable counts = new Hashtable();
+			for (int league = 0; league < fightOpponentDefeatedCount.GetLength(0); league++) {
+				for (int opponent = 0; opponent < fightOpponentDefeatedCount.GetLength(1); opponent++) {
+					counts[league + "," + opponent] = fightOpponentDefeatedCount[league, opponent];
+				}
 			}
 			hashtable["fightOpponentDefeatedCount"] = counts;
-			hashtable["fightOpponentColumns"] = columns;
 			return hashtable;
 		}
 		set
@@ -113,10 +113,11 @@ public class PlayerProfile : IStorable
 			Reset();
 			_avatars.Clear();
 			string directory = Storage.directory;
-			foreach (GlatorianID id in (GlatorianID[]) value["avatars"]) {
+			foreach (GlatorianID id in ((Hashtable) value["avatars"]).Values) {
 				GlatorianAvatarInfo info = new GlatorianAvatarInfo(id);
-				Storage.directory = AvatarDirectory(directory, id);
+				Storage.directory = directory + id + "/";
 				Storage.Load(info);
+				// An avatar without a file takes the defaults, whose id is not its own.
 				info.id = id;
 				_avatars.Add(info);
 			}
@@ -129,12 +130,10 @@ public class PlayerProfile : IStorable
 			mostFightHeavyHits = (int) value["mostFightHeavyHits"];
 			mostFightThornaxHits = (int) value["mostFightThornaxHits"];
 			lowestSpikeWonOpponentScore = (int) value["lowestSpikeWonOpponentScore"];
-			int[] counts = (int[]) value["fightOpponentDefeatedCount"];
-			int columns = (int) value["fightOpponentColumns"];
-			for (int i = 0; i < counts.Length; i++) {
-				int row = i / columns, column = i % columns;
-				if (row < fightOpponentDefeatedCount.GetLength(0) && column < fightOpponentDefeatedCount.GetLength(1)) {
-					fightOpponentDefeatedCount[row, column] = counts[i];
+			Hashtable counts = (Hashtable) value["fightOpponentDefeatedCount"];
+			for (int league = 0; league < fightOpponentDefeatedCount.GetLength(0); league++) {
+				for (int opponent = 0; opponent < fightOpponentDefeatedCount.GetLength(1); opponent++) {
+					fightOpponentDefeatedCount[league, opponent] = (int) counts[league + "," + opponent];
 				}
 			}
 		}
@@ -152,9 +151,4 @@ public class PlayerProfile : IStorable
 		}
 	}
 	#endregion
-
-	static string AvatarDirectory(string directory, GlatorianID id)
-	{
-		return directory.TrimEnd('/') + "/" + id + "/";
-	}
 }
