@@ -162,7 +162,12 @@ public static class Scenes
 		GameObject ground = Box("Ground", new Vector3(0, -0.5f, 0), new Vector3(30, 1, 30), Globals.GroundLayer);
 		ground.AddComponent<HeightFinder>();
 		ground.AddComponent<PathFinder>();
-		new GameObject("MouseController").AddComponent<MouseController>();
+		MouseController mouse = new GameObject("MouseController").AddComponent<MouseController>();
+		mouse.defaultCursor = Cursor("CursorDefault");
+		mouse.walkCursor = Cursor("CursorWalk");
+		mouse.talkCursor = Cursor("CursorTalk");
+		mouse.changeSceneCursor = Cursor("CursorChangeScene");
+		mouse.unavilableCursor = Cursor("CursorUnavailable");
 
 		new GameObject("Player").AddComponent<Player>().position = new Vector3(0, 0, -4);
 		ConversationAgent npc = new GameObject("Tarduk").AddComponent<ConversationAgent>();
@@ -207,6 +212,11 @@ public static class Scenes
 	static void Clickable(string name, Vector3 position, Vector3 size, string signal)
 	{
 		Box(name, position, size, 0).AddComponent<SendSignalOnClick>().signal = signal;
+	}
+
+	static MouseController.CursorInfo Cursor(string name)
+	{
+		return new MouseController.CursorInfo { icon = Tex(name, 32, 32) };
 	}
 
 	static Texture2D Tex(string name, int width, int height)

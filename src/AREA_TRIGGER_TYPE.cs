@@ -1,8 +1,7 @@
 /// <summary>
-/// How a TriggerBox fires: when clicked, or when the player walks into it.
+/// How a TriggerBox fires: when clicked.
 /// </summary>
 public enum AREA_TRIGGER_TYPE
 {
-	CLICK,
-	ENTER
+	CLICK
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A character the player can talk with. Its lines are Local.STR keys shown one after another.
+/// A character the player can talk with; it says its line, Local.STR["NPC_" + its name].
 /// </summary>
 public class ConversationAgent : Agent
 {
@@ -15,12 +15,6 @@ public class ConversationAgent : Agent
 		get { return talking != null; }
 	}
 
-	/// <summary>
-	/// Keys of the lines in Local.STR; with none, the agent says "NPC_" + its name.
-	/// </summary>
-	public string[] lines = new string[0];
-
-	private int line;
 	private GUIController.GUIBlock talkBlock;
 
 	public static ConversationAgent Find(string agentName)
@@ -42,7 +36,6 @@ public class ConversationAgent : Agent
 			return;
 		}
 		talking = this;
-		line = 0;
 		LookAt(player.position);
 		PlayAnimation("Talk");
 		talkBlock = GUIController.get.ShowBlock(DrawTalk, true);
@@ -58,21 +51,16 @@ public class ConversationAgent : Agent
 
 	void DrawTalk(GUIController.GUIBlock block)
 	{
-		string text = lines.Length > 0 ? Local.STR[lines[Mathf.Min(line, lines.Length - 1)]] : Local.STR["NPC_" + name];
-
 		GUILayout.BeginArea(CameraController.get.screenRect);
 		GUILayout.FlexibleSpace();
 		GUILayout.BeginVertical(GUI.skin.window);
 		GUILayout.Label(name);
-		GUILayout.Label(text);
+		GUILayout.Label(Local.STR["NPC_" + name]);
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
-		// A closing block fades out with its last line and takes no more clicks.
+		// A closing block fades out and takes no more clicks.
 		if (GUIUtilities.Button(Local.STR["OK"]) && block == talkBlock) {
-			line++;
-			if (line >= lines.Length) {
-				EndTalk();
-			}
+			EndTalk();
 		}
 		GUILayout.EndHorizontal();
 		GUILayout.EndVertical();

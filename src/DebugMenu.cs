@@ -1,8 +1,7 @@
-using System;
 using UnityEngine;
 
 /// <summary>
-/// A developer menu, opened and closed with F12, that jumps to any scene.
+/// A developer menu; while it is open the mouse belongs to it.
 /// </summary>
 public class DebugMenu : MonoBehaviour
 {
@@ -26,31 +25,5 @@ public class DebugMenu : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-	}
-
-	void Update()
-	{
-		if (Input.GetKeyDown(KeyCode.F12)) {
-			isOpen = !isOpen;
-		}
-	}
-
-	void OnGUI()
-	{
-		if (!isOpen) {
-			return;
-		}
-		GUILayout.BeginArea(new Rect(10f, 10f, 200f, Screen.height - 20f), GUI.skin.box);
-		GUILayout.Label(string.Format("{0}  time {1:0.0}  scale {2}", Application.loadedLevelName, Time.time, Time.timeScale));
-		foreach (Scene scene in Enum.GetValues(typeof(Scene))) {
-			if (GUILayout.Button(scene.ToString())) {
-				isOpen = false;
-				LevelLoader.get.Load(scene);
-			}
-		}
-		if (GUILayout.Button("Close")) {
-			isOpen = false;
-		}
-		GUILayout.EndArea();
 	}
 }

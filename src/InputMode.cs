@@ -4,6 +4,5 @@
 [System.Flags]
 public enum InputMode
 {
-	NONE = 0,
 	CAN_MOVE = 1
 }

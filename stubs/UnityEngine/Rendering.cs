@@ -75,13 +75,15 @@ namespace UnityEngine
 		public void SetVector(string propertyName, Vector4 vector) { values[propertyName] = vector; }
 		public void SetMatrix(string propertyName, Matrix4x4 matrix) { values[propertyName] = matrix; }
 
-		/// <summary>"shader name _A=1.5 ...", the float values in the order set.</summary>
+		/// <summary>"shader name _A=1.5 _B=(x, y, z, w) ...", the float and vector values in the order set.</summary>
 		internal string Describe()
 		{
 			string text = shader == null ? name : shader.name;
 			foreach (KeyValuePair<string, object> p in values)
 				if (p.Value is float f)
 					text += " " + p.Key + "=" + f.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture);
+				else if (p.Value is Vector4 v)
+					text += string.Format(System.Globalization.CultureInfo.InvariantCulture, " {0}=({1:0.###}, {2:0.###}, {3:0.###}, {4:0.###})", p.Key, v.x, v.y, v.z, v.w);
 			return text;
 		}
 	}
