@@ -1,0 +1,115 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The talk scene (Entrance, from the showroom's exit gate) and the image effects.
+/// </summary>
+public class TalkTests
+{
+	const string enter = "frames 10\nmouseon ExitGate\nmouseclick\nframes 5\nclick Visit the camp\nframes 100\n";
+	// A ground point a step in front of Tarduk, and a point of the sky.
+	const string nearTarduk = "mouse 627 385\n", sky = "mouse 512 740\n";
+	const string tardukSays = "[label] Train hard and you will win.";
+
+	static string[] Screens(Host.Result run)
+	{
+		Assert.DoesNotContain("Exception", run.log);
+		return run.output.Split("--- screen ");
+	}
+
+	[Fact]
+	public void ClickingTheGroundWalksThePlayerThere()
+	{
+		// Next to Tarduk, a click on him talks at once; from the start it takes a walk (see below).
+		string[] s = Screens(Host.Run(enter + nearTarduk + "mouseclick\nframes 250\nmouseon Tarduk\nmouseclick\nframes 5\nscreen\n"));
+		Assert.Contains(tardukSays, s[1]);
+	}
+
+	[Fact]
+	public void ClickingTheAgentWalksUpTalksAndTheTalkCountsForTheAward()
+	{
+		string save = Host.NewSave();
+		Directory.CreateDirectory(Path.Combine(save, "SaveGame"));
+		File.WriteAllText(Path.Combine(save, "SaveGame", "InfoController.json"),
+			"[\"table\",{\"variables\":[\"table\",{\"NPC_Speak_Atakus\":[\"float\",\"1\"],\"NPC_Speak_Berix\":[\"float\",\"1\"]}]}]");
+		string[] s = Screens(Host.Run(enter + "mouseon Tarduk\nmouseclick\nframes 5\nscreen\nframes 300\nscreen\nclick OK\nframes 30\n"
+			+ "mouseon ShowRoomGate\nmouseclick\nframes 150\nscreen\n", save));
+		Assert.DoesNotContain(tardukSays, s[1]);
+		Assert.Contains("[label] Tarduk\n" + tardukSays + "\n[button] OK", s[2]);
+		Assert.Contains("scene ShowRoom", s[3]);
+		Assert.Contains("You unlocked a new award!", s[3]);
+		Assert.Contains("\"NPC_Speak_Tarduk\":[\"float\",\"1\"]", File.ReadAllText(Path.Combine(save, "SaveGame", "InfoController.json")));
+		Assert.Contains("Talker_Unlocked", File.ReadAllText(Path.Combine(save, "SaveGame", "AwardController.json")));
+	}
+
+	[Fact]
+	public void ClickingTheGateLoadsTheShowroom()
+	{
+		string[] s = Screens(Host.Run(enter + "screen\nmouseon ShowRoomGate\nmouseclick\nframes 150\nscreen\n"));
+		Assert.Contains("scene Entrance", s[1]);
+		Assert.Contains("scene ShowRoom", s[2]);
+	}
+
+	[Fact]
+	public void ClickingOutsideTheWalkableAreaDoesNothing()
+	{
+		// The player stays next to Tarduk, so a click on him still talks at once.
+		string[] s = Screens(Host.Run(enter + nearTarduk + "mouseclick\nframes 250\n" + sky + "mouseclick\nframes 250\nmouseon Tarduk\nmouseclick\nframes 5\nscreen\n"));
+		Assert.Contains(tardukSays, s[1]);
+	}
+
+	[Fact]
+	public void TheSoftwareCursorShowsWhatAClickWouldDo()
+	{
+		string[] s = Screens(Host.Run(enter + "mouseon Tarduk\nframes 1\nscreen\nmouseon ShowRoomGate\nframes 1\nscreen\n" + nearTarduk + "frames 1\nscreen\n"
+			+ sky + "frames 1\nscreen\nmouseon Tarduk\nmouseclick\nframes 300\nscreen\n"));
+		Assert.Contains("[texture] CursorTalk 32x32", s[1]);
+		Assert.Contains("[texture] CursorChangeScene 32x32", s[2]);
+		Assert.Contains("[texture] CursorWalk 32x32", s[3]);
+		Assert.Contains("[texture] CursorUnavailable 32x32", s[4]);
+		// The talk window is up: the default cursor over it.
+		Assert.Contains(tardukSays, s[5]);
+		Assert.Contains("[texture] CursorDefault 32x32", s[5]);
+	}
+
+	[Fact]
+	public void ClicksDuringTheFadeOrBegunUnderAWindowDoNotCount()
+	{
+		// A click on the gate while the scene fades in; then a press under the talk window, let go on the gate after it closed.
+		string[] s = Screens(Host.Run(enter.Replace("frames 100", "frames 30") + "mouseon ShowRoomGate\nmouseclick\nframes 150\n"
+			+ "mouseon Tarduk\nmouseclick\nframes 300\nscreen\nmouseon ShowRoomGate\nmousedown\nframes 2\nclick OK\nframes 60\nmouseup\nframes 150\nscreen\n"));
+		Assert.Contains(tardukSays, s[1]);
+		Assert.Contains("scene Entrance", s[2]);
+		Assert.DoesNotContain(tardukSays, s[2]);
+	}
+
+	[Fact]
+	public void ImageEffectsOnACameraBlitEachFrameWithTheirOwnValues()
+	{
+		GameObject go = new GameObject("EffectCamera");
+		go.AddComponent<Camera>();
+		go.AddComponent<SepiaToneEffect>().shader = Shader.Find("Sepia");
+		TwirlEffect twirl = go.AddComponent<TwirlEffect>();
+		twirl.shader = Shader.Find("Twirl");
+		twirl.angle = 90;
+		twirl.center = new Vector2(0.25f, 0.75f);
+		twirl.radius = new Vector2(1, 2);
+		go.AddComponent<VortexEffect>().shader = Shader.Find("Vortex");
+		GameObject bare = new GameObject("BareCamera");
+		bare.AddComponent<Camera>();
+		bare.AddComponent<TwirlEffect>();
+		Engine.Run(1);
+		Assert.Equal(new[] {
+			"EffectCamera -> EffectCamera effect (Sepia)",
+			"EffectCamera effect -> EffectCamera (Twirl _CenterRadius=(0.25, 0.75, 1, 2) _Angle=1.571)",
+			"EffectCamera -> EffectCamera effect (Vortex _CenterRadius=(0.5, 0.5, 3, 3) _Angle=0.873)" }, Engine.blits);
+
+		// Changed values apply on the next frame.
+		twirl.angle = 180;
+		Engine.Run(1);
+		Assert.Contains("EffectCamera effect -> EffectCamera (Twirl _CenterRadius=(0.25, 0.75, 1, 2) _Angle=3.142)", Engine.blits);
+		Object.Destroy(go);
+		Object.Destroy(bare);
+	}
+}
