@@ -5,7 +5,8 @@ using System.Threading.Tasks;
 
 /// <summary>
 /// Runs the README's start command (the example host) with a script on stdin, in its own process,
-/// so every run starts the game afresh.
+/// so every run starts the game afresh. Test classes that run the engine or Storage in the test
+/// process itself share the collection "InProcess", so they never run at the same time.
 /// </summary>
 public static class Host
 {

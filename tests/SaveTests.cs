@@ -4,6 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
+[Xunit.Collection("InProcess")]
 public class SaveTests
 {
 	[Fact]

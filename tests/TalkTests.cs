@@ -5,6 +5,7 @@ using Xunit;
 /// <summary>
 /// The talk scene (Entrance, from the showroom's exit gate) and the image effects.
 /// </summary>
+[Xunit.Collection("InProcess")]
 public class TalkTests
 {
 	const string enter = "frames 10\nmouseon ExitGate\nmouseclick\nframes 5\nclick Visit the camp\nframes 100\n";
@@ -32,14 +33,14 @@ public class TalkTests
 		string save = Host.NewSave();
 		Directory.CreateDirectory(Path.Combine(save, "SaveGame"));
 		File.WriteAllText(Path.Combine(save, "SaveGame", "InfoController.json"),
-			"[\"table\",{\"variables\":[\"table\",{\"NPC_Speak_Atakus\":[\"float\",\"1\"],\"NPC_Speak_Berix\":[\"float\",\"1\"]}]}]");
+			"[\"table\",{\"variables\":[\"table\",{\"NPC_Speak_Atakus\":[\"float\",1],\"NPC_Speak_Berix\":[\"float\",1]}]}]");
 		string[] s = Screens(Host.Run(enter + "mouseon Tarduk\nmouseclick\nframes 5\nscreen\nframes 300\nscreen\nclick OK\nframes 30\n"
 			+ "mouseon ShowRoomGate\nmouseclick\nframes 150\nscreen\n", save));
 		Assert.DoesNotContain(tardukSays, s[1]);
 		Assert.Contains("[label] Tarduk\n" + tardukSays + "\n[button] OK", s[2]);
 		Assert.Contains("scene ShowRoom", s[3]);
 		Assert.Contains("You unlocked a new award!", s[3]);
-		Assert.Contains("\"NPC_Speak_Tarduk\":[\"float\",\"1\"]", File.ReadAllText(Path.Combine(save, "SaveGame", "InfoController.json")));
+		Assert.Contains("\"NPC_Speak_Tarduk\":[\"float\",1]", File.ReadAllText(Path.Combine(save, "SaveGame", "InfoController.json")));
 		Assert.Contains("Talker_Unlocked", File.ReadAllText(Path.Combine(save, "SaveGame", "AwardController.json")));
 	}
 
