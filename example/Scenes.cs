@@ -134,7 +134,7 @@ public static class Scenes
 		SpikeController spike = new GameObject("SpikeController").AddComponent<SpikeController>();
 		spike.enableAI = ai;
 		spike.thornaxPrefab = ball;
-		spike.thornaxBaseForce = 100;
+		spike.thornaxBaseForce = 1000;
 		spike.playersPerTeam = 3;
 		spike.glatorianSpread = 90;
 		spike.distanceToCenter = 5;
