@@ -98,8 +98,8 @@ public class FightTests
 		Assert.Contains("\"unusedStatPoints\":[\"int\",1]", avatar);
 		Assert.Contains("FOURTH", Saved(save, "Gresh/fightOpponent/GlatorianGameRank.json"));
 		Assert.Contains("Gresh defeated Berix", Saved(save, "InfoController.json"));
-		// Berix is GlatorianID 3: the fourth column of the first league's row.
-		Assert.Contains("[[\"int\",0],[\"int\",0],[\"int\",0],[\"int\",1],", Saved(save, "PlayerProfile.json"));
+		// Berix is GlatorianID 3, beaten in the first league.
+		Assert.Contains("\"0,3\":[\"int\",1]", Saved(save, "PlayerProfile.json"));
 	}
 
 	[Fact]
