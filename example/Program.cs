@@ -99,6 +99,10 @@ public static class Program
 			case "screen":
 				output.WriteLine("--- screen (frame {0}, scene {1}) ---", Time.frameCount, Application.loadedLevelName);
 				output.Write(Engine.Screen());
+				foreach (string s in Engine.sounds) output.WriteLine("[sound] " + s);
+				foreach (string s in Engine.bursts) output.WriteLine("[burst] " + s);
+				Engine.sounds.Clear();
+				Engine.bursts.Clear();
 				output.WriteLine("---");
 				break;
 			case "editor":

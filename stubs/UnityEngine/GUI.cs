@@ -12,7 +12,7 @@ namespace UnityEngine
 		/// <summary>One recorded control.</summary>
 		internal class Control
 		{
-			public string kind, text, tooltip, image, style, name, value, key;
+			public string kind, text, tooltip, image, style, name, value, key, tint;
 			public bool enabled;
 			public int occ;
 			public Rect rect;
@@ -128,6 +128,7 @@ namespace UnityEngine
 				kind = kind, text = Show(content.text), tooltip = Show(content.tooltip),
 				image = content.image != null ? content.image.name : "", style = style != null ? style.name : "",
 				name = nextName ?? "", enabled = enabled,
+				tint = contentColor.Equals(Color.white) ? "" : " (tint " + F(contentColor.r) + " " + F(contentColor.g) + " " + F(contentColor.b) + ")",
 				rect = new Rect(position.x + origin.x, position.y + origin.y, position.width, position.height)
 			};
 			nextName = null;
@@ -349,6 +350,7 @@ namespace UnityEngine
 					sb.Append(" (style: ").Append(c.style).Append(')');
 				if (!c.enabled)
 					sb.Append(" (disabled)");
+				sb.Append(c.tint);
 				sb.Append('\n');
 			}
 			return sb.ToString();
