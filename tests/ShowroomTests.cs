@@ -160,7 +160,7 @@ public class ShowroomTests
 		Assert.Contains("[button] Z\n[label] Heavy attack", s[2]);
 		Assert.Contains("scene Credits", s[3]);
 		// Closing saved the avatar chosen after the unlock's save.
-		Assert.Contains("\"avatar\":[\"enum\",\"GlatorianID, Game\",\"Atakus\"]", Saved(save, "PlayerProfile.json"));
+		Assert.Contains("\"avatar\":[\"GlatorianID, Game\",\"Atakus\"]", Saved(save, "PlayerProfile.json"));
 	}
 
 	[Fact]

@@ -124,7 +124,8 @@ public class SpikeTests
 		Assert.Contains("[label] 0:00:00\n[label] You won!\n[button] (tooltip: Exit)", Screens(run, 1));
 		// Back in the showroom the win unlocks awards.
 		Assert.Contains("scene ShowRoom) ---\n[label] Congratulations\n[label] You unlocked 2 new awards!", run.lastScreen);
-		Assert.Contains("\"spikesLost\":[\"int\",0],\"spikesWon\":[\"int\",1]", Avatar(save));
+		Assert.Contains("\"spikesWon\":[\"int\",1]", Avatar(save));
+		Assert.Contains("\"spikesLost\":[\"int\",0]", Avatar(save));
 	}
 
 	[Fact]
