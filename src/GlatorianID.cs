@@ -9,6 +9,5 @@ public enum GlatorianID
 	Berix = 3,
 	Metus = 4,
 	Raanu = 5,
-	Tarduk = 6,
-	Zesk = 7
+	Tarduk = 6
 }
