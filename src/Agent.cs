@@ -175,11 +175,7 @@ public class Agent : MonoBehaviour
 	/// </summary>
 	public void SetPropVisibility(string propName, bool value)
 	{
-		Transform prop = _puppet ? FindChild(_puppet.transform, propName) : null;
-		if (prop)
-			prop.gameObject.SetActive(value);
-		else
-			Debug.LogWarning(string.Format("No prop named {0} on {1}", propName, name));
+		FindChild(_puppet.transform, propName).gameObject.SetActive(value);
 	}
 
 	static Transform FindChild(Transform parent, string childName)

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Finds the game's art by name. Missing art is a blank placeholder texture with that name.
+/// Gives the game's art by name; there is no art, so each is a blank placeholder texture with that name.
 /// </summary>
 public class AssetController
 {
@@ -24,12 +24,9 @@ public class AssetController
 	public Texture2D GetTexture2DByName(string name)
 	{
 		Texture2D texture;
-		if (!textures.TryGetValue(name, out texture) || texture == null) {
-			texture = Resources.Load(name, typeof(Texture2D)) as Texture2D;
-			if (texture == null) {
-				texture = new Texture2D(64, 64);
-				texture.name = name;
-			}
+		if (!textures.TryGetValue(name, out texture)) {
+			texture = new Texture2D(64, 64);
+			texture.name = name;
 			textures[name] = texture;
 		}
 		return texture;

@@ -40,16 +40,13 @@ public class AudioController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays the named sound once; a sound with no clip file plays a silent placeholder of that name.
+	/// Plays the named sound once: a silent placeholder clip of that name, as there are no sound files.
 	/// </summary>
 	public void PlaySound(string name)
 	{
 		AudioClip clip;
-		if (!clips.TryGetValue(name, out clip) || clip == null) {
-			clip = Resources.Load(name, typeof(AudioClip)) as AudioClip;
-			if (clip == null) {
-				clip = AudioClip.Create(name, 44100, 1, 44100, false);
-			}
+		if (!clips.TryGetValue(name, out clip)) {
+			clip = AudioClip.Create(name, 44100, 1, 44100, false);
 			clips[name] = clip;
 		}
 		source.PlayOneShot(clip);

@@ -9,20 +9,14 @@ public class CameraController : MonoBehaviour
 	private static CameraController instance;
 
 	/// <summary>
-	/// The controller on the scene's main camera; a camera is made when the scene has none.
+	/// The controller on the scene's main camera.
 	/// </summary>
 	public static CameraController get
 	{
 		get
 		{
 			if (instance == null) {
-				Camera camera = Camera.main;
-				if (camera == null) {
-					GameObject go = new GameObject("Main Camera");
-					go.tag = "MainCamera";
-					camera = go.AddComponent(typeof(Camera)) as Camera;
-				}
-				instance = camera.gameObject.AddComponent(typeof(CameraController)) as CameraController;
+				instance = Camera.main.gameObject.AddComponent(typeof(CameraController)) as CameraController;
 			}
 			return instance;
 		}

@@ -66,11 +66,4 @@ public class ConversationAgent : Agent
 		GUILayout.EndVertical();
 		GUILayout.EndArea();
 	}
-
-	void OnDestroy()
-	{
-		if (talking == this) {
-			talking = null;
-		}
-	}
 }

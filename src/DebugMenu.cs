@@ -7,16 +7,7 @@ public class DebugMenu : MonoBehaviour
 {
 	private static DebugMenu instance;
 
-	public static DebugMenu get
-	{
-		get
-		{
-			if (instance == null) {
-				instance = FindObjectOfType(typeof(DebugMenu)) as DebugMenu;
-			}
-			return instance;
-		}
-	}
+	public static DebugMenu get { get { return instance; } }
 
 	public static bool exist { get { return instance != null; } }
 

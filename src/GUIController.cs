@@ -190,10 +190,9 @@ public class GUIController : MonoBehaviour
 			lastTooltip = GUI.tooltip;
 		}
 
-		string tooltip = lastTooltip.Replace("<cursor_normal>", "");
-		if (tooltip != "") {
+		if (lastTooltip != "") {
 			Vector2 mouse = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-			GUI.Box(new Rect(mouse.x + 16.0f, mouse.y + 16.0f, 240.0f, 40.0f), tooltip);
+			GUI.Box(new Rect(mouse.x + 16.0f, mouse.y + 16.0f, 240.0f, 40.0f), lastTooltip);
 		}
 	}
 }

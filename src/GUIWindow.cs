@@ -12,8 +12,6 @@ public abstract class GUIWindow
 	/// </summary>
 	public GUIController.GUIBlock block;
 
-	public Vector2 size = new Vector2(400.0f, 200.0f);
-
 	protected GUIWindow(string title)
 	{
 		this.title = title;
@@ -21,7 +19,7 @@ public abstract class GUIWindow
 
 	public void Draw(GUIController.GUIBlock me)
 	{
-		Rect area = GUIUtilities.CenterScreenRect(new Rect(0, 0, size.x, size.y), CameraController.get.screenRect);
+		Rect area = GUIUtilities.CenterScreenRect(new Rect(0, 0, 400.0f, 200.0f), CameraController.get.screenRect);
 		GUILayout.BeginArea(area, GUI.skin.window);
 		GUILayout.Label(title);
 		DrawContents();

@@ -21,7 +21,7 @@ public class HeightMesh
 		float nearest = Mathf.Infinity;
 		foreach (Collider surface in surfaces) {
 			RaycastHit hit;
-			if (surface && surface.Raycast(ray, out hit, nearest) && hit.distance < nearest) {
+			if (surface.Raycast(ray, out hit, nearest) && hit.distance < nearest) {
 				nearest = hit.distance;
 				point = hit.point;
 			}

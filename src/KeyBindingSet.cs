@@ -28,7 +28,7 @@ public class KeyBindingSet
 	public List<KeyBinding> listOfBindings = new List<KeyBinding>();
 
 	/// <summary>
-	/// The binding of the action, or null.
+	/// The binding of the action.
 	/// </summary>
 	public KeyBinding this[string name]
 	{
@@ -58,9 +58,6 @@ public class KeyBindingSet
 	public void Bind(string name, KeyCode key)
 	{
 		KeyBinding binding = this[name];
-		if (binding == null) {
-			return;
-		}
 		foreach (KeyBinding other in listOfBindings) {
 			if (other != binding && other.key == key) {
 				other.key = binding.key;
@@ -79,15 +76,12 @@ public class KeyBindingSet
 	}
 
 	/// <summary>
-	/// True when both sets bind the same keys to the same actions.
+	/// True when both sets, copies of one set, bind the same keys.
 	/// </summary>
 	public bool SameAs(KeyBindingSet other)
 	{
-		if (other.listOfBindings.Count != listOfBindings.Count) {
-			return false;
-		}
 		for (int i = 0; i < listOfBindings.Count; i++) {
-			if (listOfBindings[i].name != other.listOfBindings[i].name || listOfBindings[i].key != other.listOfBindings[i].key) {
+			if (listOfBindings[i].key != other.listOfBindings[i].key) {
 				return false;
 			}
 		}

@@ -49,10 +49,6 @@ public class Local
 	void Read(string file)
 	{
 		TextAsset asset = Resources.Load(file, typeof(TextAsset)) as TextAsset;
-		if (asset == null) {
-			Debug.LogWarning("Local: no string file " + file);
-			return;
-		}
 		foreach (string line in asset.text.Split('\n')) {
 			int split = line.IndexOf(":\t");
 			if (split > 0) {

@@ -72,33 +72,20 @@ public class Options
 		shadowCopy = new Options();
 		shadowCopy.qualityLevel = get.qualityLevel;
 		shadowCopy.keyBindings = get.keyBindings.Clone();
-		shadowCopy.version = get.version;
 	}
 
 	public static bool GetKey(string action)
 	{
-		KeyBindingSet.KeyBinding binding = Find(action);
-		return binding != null && Input.GetKey(binding.key);
+		return Input.GetKey(get.keyBindings[action].key);
 	}
 
 	public static bool GetKeyDown(string action)
 	{
-		KeyBindingSet.KeyBinding binding = Find(action);
-		return binding != null && Input.GetKeyDown(binding.key);
+		return Input.GetKeyDown(get.keyBindings[action].key);
 	}
 
 	public static bool GetKeyUp(string action)
 	{
-		KeyBindingSet.KeyBinding binding = Find(action);
-		return binding != null && Input.GetKeyUp(binding.key);
-	}
-
-	static KeyBindingSet.KeyBinding Find(string action)
-	{
-		KeyBindingSet.KeyBinding binding = get.keyBindings[action];
-		if (binding == null) {
-			Debug.LogWarning("Options: no key binding for " + action);
-		}
-		return binding;
+		return Input.GetKeyUp(get.keyBindings[action].key);
 	}
 }

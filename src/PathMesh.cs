@@ -6,11 +6,6 @@ using UnityEngine;
 /// </summary>
 public class PathMesh
 {
-	/// <summary>
-	/// How far above or below a node a point may be and still be on it.
-	/// </summary>
-	const float maxHeightDifference = 1f;
-
 	private PathNode[,] nodes;
 	private Vector3 origin;
 	private float nodeSize;
@@ -18,10 +13,6 @@ public class PathMesh
 	public PathMesh(Collider[] areas, float nodeSize)
 	{
 		this.nodeSize = nodeSize;
-		if (areas.Length == 0) {
-			nodes = new PathNode[0, 0];
-			return;
-		}
 		Bounds all = areas[0].bounds;
 		foreach (Collider area in areas) {
 			all.Encapsulate(area.bounds);
@@ -70,20 +61,16 @@ public class PathMesh
 	}
 
 	/// <summary>
-	/// The walkable node at the point, or null; ignoreHeight looks at x and z only.
+	/// The walkable node under the point (by x and z; callers always ignore height), or null.
 	/// </summary>
 	public PathNode GetNodeFromPosition(Vector3 position, bool ignoreHeight)
 	{
-		PathNode node = GetNode(Mathf.FloorToInt((position.x - origin.x) / nodeSize), Mathf.FloorToInt((position.z - origin.z) / nodeSize));
-		if (node != null && !ignoreHeight && Mathf.Abs(node.position.y - position.y) > maxHeightDifference) {
-			return null;
-		}
-		return node;
+		return GetNode(Mathf.FloorToInt((position.x - origin.x) / nodeSize), Mathf.FloorToInt((position.z - origin.z) / nodeSize));
 	}
 
 	/// <summary>
-	/// The points to walk through from start to end (end being the last), or null when end
-	/// cannot be reached. A start off the grid walks straight to the nearest node first.
+	/// The points to walk through from start (on the grid) to end (the last), or null when end
+	/// cannot be reached.
 	/// </summary>
 	public List<Vector3> FindPath(Vector3 start, Vector3 end)
 	{
@@ -91,9 +78,6 @@ public class PathMesh
 		PathNode first = GetNodeFromPosition(start, true);
 		if (goal == null) {
 			return null;
-		}
-		if (first == null) {
-			first = GetNearestNode(start);
 		}
 
 		// Dijkstra over the grid; grids here are small, so the open list is a plain list.
@@ -135,20 +119,6 @@ public class PathMesh
 				path.Insert(0, node.position);
 			}
 		}
-		if (GetNodeFromPosition(start, true) == null) {
-			path.Insert(0, first.position);
-		}
 		return path;
-	}
-
-	PathNode GetNearestNode(Vector3 position)
-	{
-		PathNode nearest = null;
-		foreach (PathNode node in nodes) {
-			if (node != null && (nearest == null || (node.position - position).sqrMagnitude < (nearest.position - position).sqrMagnitude)) {
-				nearest = node;
-			}
-		}
-		return nearest;
 	}
 }

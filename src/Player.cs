@@ -47,48 +47,40 @@ public class Player : Agent
 	}
 
 	/// <summary>
-	/// Walks to the point along the walkable ground; immediate puts the player there at once.
+	/// Walks to the point along the walkable ground (callers never ask for immediate).
 	/// </summary>
 	public void MoveTo(Vector3 target, bool immediate)
 	{
 		talkTarget = null;
-		Walk(target, immediate);
+		Walk(target);
 	}
 
 	/// <summary>
-	/// Walks up to the named ConversationAgent and talks with it; immediate talks at once.
+	/// Walks up to the named ConversationAgent and talks with it (callers never ask for immediate).
 	/// </summary>
 	public void TalkTo(string agentName, bool immediate)
 	{
 		ConversationAgent agent = ConversationAgent.Find(agentName);
-		if (agent == null) {
-			Debug.LogWarning(string.Format("No conversation agent named {0}", agentName));
-			return;
-		}
 		talkTarget = agent;
 		Vector3 away = position - agent.position;
 		away.y = 0f;
-		if (immediate || away.magnitude <= talkDistance) {
+		if (away.magnitude <= talkDistance) {
 			StartTalk();
 			return;
 		}
-		Walk(agent.position + away.normalized * talkDistance * 0.8f, false);
+		Walk(agent.position + away.normalized * talkDistance * 0.8f);
 		// Nowhere to walk to: talk from here.
 		if (path.Count == 0) {
 			StartTalk();
 		}
 	}
 
-	void Walk(Vector3 target, bool immediate)
+	void Walk(Vector3 target)
 	{
 		path.Clear();
-		if (immediate) {
-			position = target;
-		} else {
-			List<Vector3> found = PathFinder.get.GetMesh().FindPath(position, target);
-			if (found != null) {
-				path.AddRange(found);
-			}
+		List<Vector3> found = PathFinder.get.GetMesh().FindPath(position, target);
+		if (found != null) {
+			path.AddRange(found);
 		}
 		BlendAnimation(path.Count > 0 ? walkAnimation : idleAnimation, blendTime);
 	}
