@@ -11,11 +11,10 @@ public static class Program
 	const string usage = "commands: frames N | press KEY | hold KEY | release KEY | click TEXT | type [MATCH =] TEXT | slide MATCH VALUE"
 		+ " | mouse X Y | mouseon OBJECT | mousedown | mouseup | mouseclick | screen | editor | # comment";
 
-	/// <summary>Arguments: [--save DIR] [--seed N]; GAME_SAVE and GAME_SEED do the same.</summary>
+	/// <summary>Arguments: [--save DIR] [--seed N].</summary>
 	public static int Main(string[] args)
 	{
-		string save = Environment.GetEnvironmentVariable("GAME_SAVE") ?? "save";
-		string seed = Environment.GetEnvironmentVariable("GAME_SEED") ?? "1";
+		string save = "save", seed = "1";
 		for (int i = 0; i + 1 < args.Length; i++)
 		{
 			if (args[i] == "--save") save = args[++i];

@@ -27,7 +27,6 @@ public static class Scenes
 		room.keyboardTexture = Tex("KeyboardTutorial", 1024, 768);
 		room.spikeTexture = Tex("SpikeTutorial", 1024, 768);
 		room.fightTexture = Tex("FightTutorial", 1024, 768);
-		room.headlineFont = room.nameFont = room.fightLeagueFont = new Font();
 		room.mainTitleRect = new Rect(40, 20, 400, 100);
 		room.statsNameRect = new Rect(60, 130, 360, 90);
 		room.statsTitleRect = new Rect(60, 230, 360, 30);
@@ -66,7 +65,6 @@ public static class Scenes
 			banner.AddComponent<Animation>();
 			banner.AddComponent<ShowBanner>().glatorianID = ids[i];
 		}
-		room.shieldSpinEffect = new GameObject("ShieldSpinEffect").transform;
 
 		// A trophy for each completed league.
 		foreach (GlatorianLeague.ID league in Enum.GetValues(typeof(GlatorianLeague.ID)))
@@ -99,7 +97,6 @@ public static class Scenes
 		GameObject go = new GameObject("FightController");
 		FightController fight = go.AddComponent<FightController>();
 		fight.thornaxPrefab = thornax;
-		fight.countdownFont = new Font();
 		fight.mainBackground = Tex("HudBackground", 300, 120);
 		fight.lifeCounter = Tex("LifeCounter", 64, 64);
 		fight.thornax = Tex("ThornaxCharge", 24, 24);
@@ -139,7 +136,6 @@ public static class Scenes
 		spike.glatorianSpread = 90;
 		spike.distanceToCenter = 5;
 		spike.distanceToCaptain = 3;
-		spike.countdownFont = new Font();
 		spike.scoreBoardBackground = Tex("ScoreBoard", 320, 64);
 		spike.tackleSlider = new GUIStyle();
 		spike.tackleSliderThumb = new GUIStyle();
@@ -182,7 +178,6 @@ public static class Scenes
 		GameObject go = new GameObject("Main Camera");
 		go.tag = "MainCamera";
 		go.AddComponent<Camera>();
-		go.AddComponent<AudioListener>();
 		go.transform.position = position;
 		go.transform.LookAt(target);
 	}
