@@ -83,15 +83,13 @@ public static class GUIUtilities
 	}
 
 	/// <summary>
-	/// Draws the element in the middle of a row.
+	/// Draws the element (a label, the one type) in the middle of a row.
 	/// </summary>
 	public static void HorizontalCentered(GUIElementType type, string text)
 	{
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
-		if (type == GUIElementType.LABEL) {
-			GUILayout.Label(text);
-		}
+		GUILayout.Label(text);
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
 	}

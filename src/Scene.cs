@@ -1,5 +1,5 @@
 /// <summary>
-/// The game's scenes; the names are the level names.
+/// The scenes the code loads by value; the names are the level names.
 /// </summary>
 public enum Scene
 {
@@ -7,7 +7,5 @@ public enum Scene
 	FightArena,
 	FightTutorial,
 	SpikeArena,
-	SpikeTutorial,
-	Entrance,
-	Credits
+	SpikeTutorial
 }
