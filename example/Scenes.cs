@@ -66,10 +66,6 @@ public static class Scenes
 			banner.AddComponent<ShowBanner>().glatorianID = ids[i];
 		}
 
-		// A trophy for each completed league.
-		foreach (GlatorianLeague.ID league in Enum.GetValues(typeof(GlatorianLeague.ID)))
-			Box(league + "Trophy", new Vector3(-3.6f + 0.6f * (int)league, 0.3f, 4), new Vector3(0.4f, 0.6f, 0.4f), 0).AddComponent<HideUnlessLeague>().league = league;
-
 		Clickable("ShieldColumn", new Vector3(-4.2f, 2.5f, 4), new Vector3(0.8f, 3, 0.5f), "ShieldColumnClicked");
 		Clickable("BigShield", new Vector3(-2.4f, 2.5f, 4), new Vector3(1.2f, 1.2f, 0.2f), "BigShieldClicked");
 		Clickable("AwardBanner", new Vector3(2.4f, 2.5f, 4), new Vector3(1, 2, 0.1f), "AwardBannerClicked");
