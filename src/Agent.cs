@@ -15,8 +15,6 @@ public class Agent : MonoBehaviour
 	AnimationController _animationController;
 	bool _visible = true;
 	bool shown = true;
-	bool sceneSet;
-	Scene _scene;
 
 	/// <summary>
 	/// Setting another template replaces the puppet.
@@ -59,21 +57,16 @@ public class Agent : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The scene this agent belongs to; an agent given none is in every scene.
+	/// The scene this agent belongs to; only fighters are given one, and they count as in every scene.
 	/// </summary>
-	public Scene scene
-	{
-		get { return _scene; }
-		set
-		{
-			_scene = value;
-			sceneSet = true;
-		}
-	}
+	public Scene scene;
 
+	/// <summary>
+	/// Whether the agent is in the loaded scene: every agent is, as each scene builds its own.
+	/// </summary>
 	public virtual bool inScene
 	{
-		get { return !sceneSet || Application.loadedLevelName == _scene.ToString(); }
+		get { return true; }
 	}
 
 	public Vector3 position
