@@ -17,8 +17,5 @@ namespace UnityEngine
 
 		/// <summary>Where saves go; by default ./save under the current directory.</summary>
 		public static string persistentDataPath { get; set; } = System.IO.Path.GetFullPath("save");
-
-		/// <summary>Asks the host to stop.</summary>
-		public static void Quit() { Engine.quitRequested = true; }
 	}
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
 		internal static bool inFrame, inFixed;
 		static double fixedAccum;
 		static List<Object> toDestroy = new List<Object>();
-		static List<KeyValuePair<Object, float>> timedDestroy = new List<KeyValuePair<Object, float>>();
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static string pendingLevel;
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -32,9 +31,6 @@ namespace UnityEngine
 
 		/// <summary>Seeds UnityEngine.Random.</summary>
 		public static void Seed(int seed) { Random.seed = seed; }
-
-		/// <summary>True once Application.Quit was called.</summary>
-		public static bool quitRequested { get; internal set; }
 
 		/// <summary>A prefab GameObject built in code: not in the scene, not updated, no Awake; Instantiate copies it into the scene.</summary>
 		public static GameObject NewAsset(string name) { return new GameObject(name, true); }
@@ -153,13 +149,7 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static object Invoke(MonoBehaviour b, string method, object value)
-		{
-			bool found;
-			return value == null ? Invoke(b, method, out found) : Invoke(b, method, out found, value);
-		}
-
-		static object Invoke(MonoBehaviour b, string method, out bool found, params object[] args)
+		internal static object Invoke(MonoBehaviour b, string method, out bool found, params object[] args)
 		{
 			MethodInfo m = FindMethod(b.GetType(), method, args.Length);
 			found = m != null;
@@ -253,13 +243,11 @@ namespace UnityEngine
 				Call(b, "OnDisable");
 		}
 
-		internal static void Destroy(Object obj, float t)
+		internal static void Destroy(Object obj)
 		{
 			if (ReferenceEquals(obj, null) || obj.destroyed)
 				return;
-			if (t > 0f)
-				timedDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
-			else if (inFrame)
+			if (inFrame)
 				toDestroy.Add(obj);
 			else
 				DestroyNow(obj);
@@ -267,12 +255,6 @@ namespace UnityEngine
 
 		static void FlushDestroy()
 		{
-			foreach (KeyValuePair<Object, float> p in timedDestroy.ToArray())
-				if (p.Value <= Time.time + 1e-4f)
-				{
-					timedDestroy.Remove(p);
-					toDestroy.Add(p.Key);
-				}
 			while (toDestroy.Count > 0)
 			{
 				Object o = toDestroy[0];

@@ -9,13 +9,11 @@ namespace UnityEngine
 	public static partial class Engine
 	{
 		/// <summary>Copies original's GameObject tree into the scene (fields copied, references inside the tree remapped), then wakes it.</summary>
-		internal static Object Clone(Object original, Vector3? position, Quaternion rotation)
+		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
-			if (original == null)
-				throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
 			if (source == null)
-				return original.Copy();
+				throw new ArgumentException("The Object you want to instantiate is null.");
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<GameObject> tree = new List<GameObject>();
 			GameObject root = CopyTree(source, null, map, tree);
@@ -23,11 +21,8 @@ namespace UnityEngine
 				if (p.Key is Component from && !(from is Transform))
 					CopyFields(from, p.Value, map, 0);
 			root.name = source.name + "(Clone)";
-			if (position.HasValue)
-			{
-				root.transform.localPosition = position.Value;
-				root.transform.localRotation = rotation;
-			}
+			root.transform.localPosition = position;
+			root.transform.localRotation = rotation;
 			foreach (GameObject g in tree)
 			{
 				g.asset = false;

@@ -4,8 +4,7 @@ namespace UnityEngine
 	/// <summary>Kinds of GUI events.</summary>
 	public enum EventType
 	{
-		MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5,
-		ScrollWheel = 6, Repaint = 7, Layout = 8, Used = 12, Ignore = 11
+MouseDown = 0, KeyDown = 4, ScrollWheel = 6, Repaint = 7, Used = 12
 	}
 
 	/// <summary>The event being processed by the current OnGUI pass.</summary>

@@ -34,7 +34,6 @@ namespace UnityEngine
 		}
 
 		public static bool Button(string text, params GUILayoutOption[] options) { return Button(new GUIContent(text), GUI.skin.button, options); }
-		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return Button(new GUIContent(text), style, options); }
 		public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
 		{
 			return GUI.Button(GUILayoutUtility.GetRect(content, style, options), content, style);

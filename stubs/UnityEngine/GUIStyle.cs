@@ -3,15 +3,14 @@ using System;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum TextAnchor { UpperLeft, MiddleLeft, MiddleCenter, MiddleRight }
+	public enum ScaleMode { StretchToFill, ScaleToFit }
 	public enum ImagePosition { ImageLeft, ImageAbove, ImageOnly, TextOnly }
 
 	/// <summary>A font asset; text is measured with a plain metric from its size.</summary>
 	public class Font : Object
 	{
 		public Font() { }
-		public Font(string name) { this.name = name; }
 	}
 
 	/// <summary>Edge sizes of a rectangle (padding, margin, border).</summary>

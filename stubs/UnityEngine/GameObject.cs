@@ -17,8 +17,6 @@ namespace UnityEngine
 		/// <summary>The tag of the object.</summary>
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) : this(name, false) { }
 
 		internal GameObject(string name, bool asAsset)
@@ -35,16 +33,14 @@ namespace UnityEngine
 		public Transform transform { get { return trans; } }
 		public Collider collider { get { return GetComponent(typeof(Collider)) as Collider; } }
 		public Rigidbody rigidbody { get { return GetComponent(typeof(Rigidbody)) as Rigidbody; } }
-		public Renderer renderer { get { return GetComponent(typeof(Renderer)) as Renderer; } }
 		public Animation animation { get { return GetComponent(typeof(Animation)) as Animation; } }
 
 		/// <summary>Adds a component; in the scene Awake then OnEnable run at once if the object is active.</summary>
 		public Component AddComponent(Type componentType)
 		{
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (t != null && GetComponent(t) == null)
-						AddComponent(t);
+				if (GetComponent(r.m_Type0) == null)
+					AddComponent(r.m_Type0);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			Attach(c);
 			if (!asset && activeInHierarchy)
@@ -53,8 +49,6 @@ namespace UnityEngine
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-
-		public Component AddComponent(string className) { return AddComponent(Engine.FindType(className)); }
 
 		internal void Attach(Component c)
 		{
@@ -72,8 +66,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T GetComponent<T>() where T : Component { return GetComponent(typeof(T)) as T; }
-
 		public Component[] GetComponents(Type type)
 		{
 			List<Component> list = new List<Component>();
@@ -84,14 +76,6 @@ namespace UnityEngine
 		}
 
 		public T[] GetComponents<T>() where T : Component { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)c); }
-
-		public Component GetComponentInChildren(Type type)
-		{
-			Component[] all = GetComponentsInChildren(type);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public T GetComponentInChildren<T>() where T : Component { return GetComponentInChildren(typeof(T)) as T; }
 
 		/// <summary>Components of the type on this object and its descendants, depth first.</summary>
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
@@ -126,47 +110,18 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T GetComponentInParent<T>() where T : Component { return GetComponentInParent(typeof(T)) as T; }
-
-		/// <summary>Calls the named method on every MonoBehaviour of this object.</summary>
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (!Send(methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-		bool Send(string methodName, object value)
+		/// <summary>Calls the named method (with the value, if any) on every MonoBehaviour of this active object, as SendMessage does.</summary>
+		internal void Send(string methodName, object value)
 		{
 			if (!activeInHierarchy)
-				return false;
-			bool any = false;
+				return;
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour b && !b.destroyed)
-					any |= value == null ? Engine.Call(b, methodName) : Engine.Call(b, methodName, value);
-			return any;
+					if (value == null)
+						Engine.Call(b, methodName);
+					else
+						Engine.Call(b, methodName, value);
 		}
-
-		/// <summary>Calls the named method on every MonoBehaviour of this object and its children.</summary>
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (!Broadcast(methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		bool Broadcast(string methodName, object value)
-		{
-			bool any = Send(methodName, value);
-			foreach (Transform child in trans.children.ToArray())
-				any |= child.gameObject.Broadcast(methodName, value);
-			return any;
-		}
-
-		/// <summary>Whether the object itself is marked active.</summary>
-		public bool activeSelf { get { return activeFlag; } }
 
 		/// <summary>Active and all parents active.</summary>
 		public bool activeInHierarchy

@@ -14,7 +14,7 @@ namespace UnityEngine
 		static Dictionary<string, KeyCode> names;
 		static Vector3 mouse;
 		static string typed = "";
-		static GameObject hover, pressed;
+		static GameObject hover;
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
@@ -132,38 +132,13 @@ namespace UnityEngine
 			if (hover != hit)
 			{
 				if (hover)
-					Send(hover, "OnMouseExit");
+					hover.Send("OnMouseExit", null);
 				hover = hit;
 				if (hit)
-					Send(hit, "OnMouseEnter");
+					hit.Send("OnMouseEnter", null);
 			}
-			if (hit)
-				Send(hit, "OnMouseOver");
-			if (down.Contains(KeyCode.Mouse0))
-			{
-				pressed = hit;
-				if (hit)
-					Send(hit, "OnMouseDown");
-			}
-			else if (pressed && held.Contains(KeyCode.Mouse0))
-				Send(pressed, "OnMouseDrag");
-			if (up.Contains(KeyCode.Mouse0) && pressed)
-			{
-				GameObject p = pressed;
-				pressed = null;
-				Send(p, "OnMouseUp");
-				if (p == hit)
-					Send(p, "OnMouseUpAsButton");
-			}
-		}
-
-		static void Send(GameObject go, string message)
-		{
-			if (!go || !go.activeInHierarchy)
-				return;
-			foreach (Component c in go.GetComponents(typeof(MonoBehaviour)))
-				if (c)
-					Engine.Call((MonoBehaviour)c, message);
+			if (hit && down.Contains(KeyCode.Mouse0))
+				hit.Send("OnMouseDown", null);
 		}
 	}
 }

@@ -8,59 +8,31 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 
-		/// <summary>Whether OnGUI runs the layout pass.</summary>
-		public bool useGUILayout = true;
-
 		/// <summary>Starts a coroutine; it runs at once up to its first yield.</summary>
-		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
-
-		/// <summary>Starts the named coroutine method (stoppable by name).</summary>
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			IEnumerator routine = Engine.Invoke(this, methodName, value) as IEnumerator;
-			if (routine == null)
-			{
-				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-				return null;
-			}
-			return StartCoroutine(routine, methodName);
-		}
-
-		Coroutine StartCoroutine(IEnumerator routine, string methodName)
-		{
-			if (routine == null)
-				return null;
 			if (go == null || destroyed || !go.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = this, routine = routine, method = methodName };
+			Coroutine c = new Coroutine { owner = this, routine = routine };
 			Engine.coroutines.Add(c);
 			c.Step();
 			return c;
 		}
 
-		public void StopCoroutine(string methodName)
+		/// <summary>Starts the named coroutine method.</summary>
+		public Coroutine StartCoroutine(string methodName)
 		{
-			foreach (Coroutine c in Engine.coroutines.ToArray())
-				if (c.owner == (object)this && c.method == methodName)
-					c.Stop();
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in Engine.coroutines.ToArray())
-				if (c.owner == (object)this && c.routine == routine)
-					c.Stop();
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null && routine.owner == (object)this)
-				routine.Stop();
+			bool found;
+			IEnumerator routine = Engine.Invoke(this, methodName, out found) as IEnumerator;
+			if (routine == null)
+			{
+				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
+			return StartCoroutine(routine);
 		}
 
 		/// <summary>Stops every coroutine this behaviour started.</summary>
@@ -70,8 +42,6 @@ namespace UnityEngine
 				if (c.owner == (object)this)
 					c.Stop();
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	/// <summary>Base of what a coroutine can yield to wait.</summary>
@@ -89,7 +59,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string method;
 		internal bool done;
 		internal Coroutine waitingOn, parent;
 		internal int readyFrame;

@@ -19,14 +19,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		internal Object Copy()
-		{
-			Object o = (Object)MemberwiseClone();
-			o.instanceID = nextID++;
-			o.name = name + "(Clone)";
-			return o;
-		}
-
 		public int GetInstanceID() { return instanceID; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
@@ -53,10 +45,7 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		/// <summary>Destroys the object at the end of the current frame (at once outside a frame).</summary>
-		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
-
-		/// <summary>Destroys the object after t seconds of game time.</summary>
-		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
+		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
@@ -68,12 +57,7 @@ namespace UnityEngine
 				go.transform.root.gameObject.keep = true;
 		}
 
-		/// <summary>Copies a GameObject tree (or a component's tree) into the scene.</summary>
-		public static Object Instantiate(Object original)
-		{
-			return Engine.Clone(original, null, Quaternion.identity);
-		}
-
+		/// <summary>Copies a GameObject tree (or a component's tree) into the scene at the position and rotation.</summary>
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Engine.Clone(original, position, rotation);
@@ -84,7 +68,6 @@ namespace UnityEngine
 			Object[] all = FindObjectsOfType(type);
 			return all.Length > 0 ? all[0] : null;
 		}
-
 
 		/// <summary>All objects of the type on active GameObjects in the scene.</summary>
 		public static Object[] FindObjectsOfType(Type type)

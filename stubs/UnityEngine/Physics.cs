@@ -156,10 +156,10 @@ namespace UnityEngine
 		{
 			if (!to || !to.gameObject.activeInHierarchy)
 				return;
-			to.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+			to.gameObject.Send(message, arg);
 			Rigidbody rb = to.attachedRigidbody;
 			if (rb != null && rb.gameObject != to.gameObject)
-				rb.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+				rb.gameObject.Send(message, arg);
 		}
 
 		/// <summary>Whether two shapes touch (within skin); normal points from b toward a, depth is the overlap.</summary>

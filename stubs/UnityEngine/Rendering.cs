@@ -66,7 +66,6 @@ namespace UnityEngine
 		public Shader shader;
 		Dictionary<string, object> values = new Dictionary<string, object>();
 
-		internal Material() { }
 		public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
 
 		/// <summary>The main colour (white until set).</summary>
@@ -113,8 +112,6 @@ namespace UnityEngine
 	public static class Graphics
 	{
 		internal static List<string> frameBlits = new List<string>();
-
-		public static void Blit(Texture source, RenderTexture dest) { Blit(source, dest, null); }
 
 		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1)
 		{

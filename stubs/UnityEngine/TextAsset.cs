@@ -6,7 +6,6 @@ namespace UnityEngine
 	{
 		string content = "";
 
-		public TextAsset() { }
 		internal TextAsset(string name, string text) { this.name = name; content = text; }
 
 		public string text { get { return content; } }
