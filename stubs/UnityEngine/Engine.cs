@@ -135,8 +135,7 @@ namespace UnityEngine
 		/// <summary>The first scene GameObject with the name (active ones first).</summary>
 		public static GameObject Find(string name)
 		{
-			GameObject found = GameObject.Find(name);
-			return found != null ? found : objects.Find(g => !g.destroyed && g.name == name);
+			return objects.Find(g => g.activeInHierarchy && g.name == name) ?? objects.Find(g => !g.destroyed && g.name == name);
 		}
 
 		/// <summary>Calls a method by name (private ones too); an IEnumerator result starts as a coroutine. False if absent.</summary>

@@ -161,24 +161,5 @@ namespace UnityEngine
 				if (child.gameObject.activeFlag)
 					child.gameObject.ActiveChanged(now);
 		}
-
-		/// <summary>The first active scene object with this name, or a path "a/b" below a root.</summary>
-		public static GameObject Find(string name)
-		{
-			string first = name.Split('/')[0];
-			foreach (GameObject go in Engine.objects.ToArray())
-			{
-				if (go.destroyed || !go.activeInHierarchy || go.name != first)
-					continue;
-				if (first == name)
-					return go;
-				if (go.trans.parent != null)
-					continue;
-				Transform t = go.trans.Find(name.Substring(first.Length + 1));
-				if (t != null && t.gameObject.activeInHierarchy)
-					return t.gameObject;
-			}
-			return null;
-		}
 	}
 }

@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine: Rigidbody, moved by Physics.Simulate.
 namespace UnityEngine
 {
-	/// <summary>How AddForce applies its vector.</summary>
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	/// <summary>How AddForce applies its vector: as a force on the mass.</summary>
+	public enum ForceMode { Force = 0 }
 
 	/// <summary>A body moved by forces, gravity and contacts; kinematic bodies only follow their transform.</summary>
 	public class Rigidbody : Component
@@ -12,7 +12,7 @@ namespace UnityEngine
 		public float mass = 1f;
 		public float drag;
 		public float angularDrag = 0.05f;
-		Vector3 v, w, force, impulse;
+		Vector3 v, w, force;
 		bool sleeping;
 		int slowSteps;
 
@@ -23,13 +23,7 @@ namespace UnityEngine
 		{
 			if (force == Vector3.zero)
 				return;
-			float m = Mathf.Max(mass, 1e-4f);
-			if (mode == ForceMode.Force)
-				this.force += force / m;
-			else if (mode == ForceMode.Acceleration)
-				this.force += force;
-			else
-				impulse += mode == ForceMode.Impulse ? force / m : force;
+			this.force += force / Mathf.Max(mass, 1e-4f);
 			WakeUp();
 		}
 
@@ -37,7 +31,7 @@ namespace UnityEngine
 		public void Sleep()
 		{
 			sleeping = true;
-			v = w = force = impulse = Vector3.zero;
+			v = w = force = Vector3.zero;
 		}
 
 		public void WakeUp() { sleeping = false; slowSteps = 0; }
@@ -50,7 +44,7 @@ namespace UnityEngine
 		{
 			if (!dynamic || sleeping)
 			{
-				force = impulse = Vector3.zero;
+				force = Vector3.zero;
 				return;
 			}
 			slowSteps = v.sqrMagnitude < 0.02f && w.sqrMagnitude < 0.02f ? slowSteps + 1 : 0;
@@ -59,10 +53,10 @@ namespace UnityEngine
 				Sleep();
 				return;
 			}
-			v += impulse + force * dt;
+			v += force * dt;
 			if (useGravity)
 				v += Physics.gravity * dt;
-			force = impulse = Vector3.zero;
+			force = Vector3.zero;
 			v *= Mathf.Clamp01(1f - drag * dt);
 			w *= Mathf.Clamp01(1f - angularDrag * dt);
 			transform.position += v * dt;

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	/// <summary>Space in which Translate and Rotate work.</summary>
-	public enum Space { World, Self }
-
 	/// <summary>Position, rotation and scale of a GameObject, relative to its parent.</summary>
 	public class Transform : Component, IEnumerable
 	{
@@ -55,26 +52,6 @@ namespace UnityEngine
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-
-		/// <summary>A child by name, or a path "a/b/c" of names.</summary>
-		public Transform Find(string name)
-		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.children)
-					if (!c.destroyed && c.name == part)
-					{
-						next = c;
-						break;
-					}
-				if (next == null)
-					return null;
-				t = next;
-			}
-			return t;
-		}
 
 
 		public Vector3 position
@@ -125,10 +102,8 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
+		/// <summary>Moves along the object's own axes.</summary>
+		public void Translate(Vector3 translation) { position += TransformDirection(translation); }
 
 		/// <summary>Turns the forward axis toward the target, keeping worldUp up.</summary>
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
