@@ -18,21 +18,17 @@ namespace UnityEngine
 	/// <summary>Plays clips; every play is added to Engine.sounds.</summary>
 	public class AudioSource : Behaviour
 	{
-		public float volume = 1f;
-
-		/// <summary>Plays the clip once over whatever plays, at volume times volumeScale.</summary>
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
+		/// <summary>Plays the clip once over whatever plays.</summary>
+		public void PlayOneShot(AudioClip clip)
 		{
 			if (clip != null)
-				Engine.Heard(clip, volume * volumeScale);
+				Engine.Heard(clip);
 		}
 	}
 
 	/// <summary>The ears of the scene; volume scales everything heard.</summary>
 	public class AudioListener : Behaviour
 	{
-		static float masterVolume = 1f;
-
-		public static float volume { get { return masterVolume; } set { masterVolume = Mathf.Clamp01(value); } }
+		public static float volume = 1f;
 	}
 }

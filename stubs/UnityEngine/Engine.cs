@@ -276,8 +276,6 @@ namespace UnityEngine
 					p.children.Remove(go.transform);
 				MarkDestroyed(go);
 			}
-			else if (obj is Transform)
-				Debug.LogError("Can't destroy Transform component of '" + obj.name + "'.");
 			else if (obj is Component c)
 			{
 				Retire(c);

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public static partial class Engine
 	{
-		/// <summary>Every sound played, oldest first: "clip name (volume v)", v including AudioListener.volume.</summary>
+		/// <summary>Every sound played, oldest first: "clip name (volume v)", v is AudioListener.volume.</summary>
 		public static readonly List<string> sounds = new List<string>();
 		/// <summary>Every particle burst, oldest first: "emitter name: count".</summary>
 		public static readonly List<string> bursts = new List<string>();
@@ -13,9 +13,9 @@ namespace UnityEngine
 		/// <summary>The last rendered frame's image-effect blits: "source -> destination (shader _Param=value ...)".</summary>
 		public static string[] blits { get { return Graphics.frameBlits.ToArray(); } }
 
-		internal static void Heard(AudioClip clip, float volume)
+		internal static void Heard(AudioClip clip)
 		{
-			sounds.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} (volume {1:0.##})", clip.name, volume * AudioListener.volume));
+			sounds.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} (volume {1:0.##})", clip.name, AudioListener.volume));
 		}
 	}
 }

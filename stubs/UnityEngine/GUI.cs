@@ -232,7 +232,7 @@ namespace UnityEngine
 			foreach (string s in names)
 				if (s == m)
 					return 2;
-				else if (m != "" && s.IndexOf(m, StringComparison.OrdinalIgnoreCase) >= 0)
+				else if (s.IndexOf(m, StringComparison.OrdinalIgnoreCase) >= 0)
 					level = 1;
 			return level;
 		}
