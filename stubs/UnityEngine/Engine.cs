@@ -154,18 +154,13 @@ namespace UnityEngine
 			found = m != null;
 			if (m == null)
 				return null;
-			int n = m.GetParameters().Length;
 			try
 			{
-				return m.Invoke(b, n == args.Length ? args : null);
+				return m.Invoke(b, args);
 			}
 			catch (TargetInvocationException e)
 			{
-				Report(e.InnerException ?? e);
-			}
-			catch (ArgumentException e)
-			{
-				Report(e);
+				Report(e.InnerException);
 			}
 			return null;
 		}
@@ -178,18 +173,11 @@ namespace UnityEngine
 				return best;
 			for (Type t = type; best == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (m.Name != name || m.IsGenericMethodDefinition)
-						continue;
-					int n = m.GetParameters().Length;
-					if (n == argc)
+					if (m.Name == name && m.GetParameters().Length == argc)
 					{
 						best = m;
 						break;
 					}
-					if (n == 0 && best == null)
-						best = m;
-				}
 			methods[key] = best;
 			return best;
 		}

@@ -46,13 +46,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Stops contacts between the two colliders.</summary>
-		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
-		{
-			if (ignore)
-				ignored.Add(Key(collider1, collider2));
-			else
-				ignored.Remove(Key(collider1, collider2));
-		}
+		public static void IgnoreCollision(Collider collider1, Collider collider2) { ignored.Add(Key(collider1, collider2)); }
 
 		static List<Collider> Live()
 		{
