@@ -18,7 +18,6 @@ namespace UnityEngine
 		internal static bool inFrame, inFixed;
 		static double fixedAccum;
 		static List<Object> toDestroy = new List<Object>();
-		static List<KeyValuePair<Object, float>> timedDestroy = new List<KeyValuePair<Object, float>>();
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static string pendingLevel;
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -32,9 +31,6 @@ namespace UnityEngine
 
 		/// <summary>Seeds UnityEngine.Random.</summary>
 		public static void Seed(int seed) { Random.seed = seed; }
-
-		/// <summary>True once Application.Quit was called.</summary>
-		public static bool quitRequested { get; internal set; }
 
 		/// <summary>A prefab GameObject built in code: not in the scene, not updated, no Awake; Instantiate copies it into the scene.</summary>
 		public static GameObject NewAsset(string name) { return new GameObject(name, true); }
@@ -139,8 +135,7 @@ namespace UnityEngine
 		/// <summary>The first scene GameObject with the name (active ones first).</summary>
 		public static GameObject Find(string name)
 		{
-			GameObject found = GameObject.Find(name);
-			return found != null ? found : objects.Find(g => !g.destroyed && g.name == name);
+			return objects.Find(g => g.activeInHierarchy && g.name == name) ?? objects.Find(g => !g.destroyed && g.name == name);
 		}
 
 		/// <summary>Calls a method by name (private ones too); an IEnumerator result starts as a coroutine. False if absent.</summary>
@@ -153,30 +148,19 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static object Invoke(MonoBehaviour b, string method, object value)
-		{
-			bool found;
-			return value == null ? Invoke(b, method, out found) : Invoke(b, method, out found, value);
-		}
-
-		static object Invoke(MonoBehaviour b, string method, out bool found, params object[] args)
+		internal static object Invoke(MonoBehaviour b, string method, out bool found, params object[] args)
 		{
 			MethodInfo m = FindMethod(b.GetType(), method, args.Length);
 			found = m != null;
 			if (m == null)
 				return null;
-			int n = m.GetParameters().Length;
 			try
 			{
-				return m.Invoke(b, n == args.Length ? args : null);
+				return m.Invoke(b, args);
 			}
 			catch (TargetInvocationException e)
 			{
-				Report(e.InnerException ?? e);
-			}
-			catch (ArgumentException e)
-			{
-				Report(e);
+				Report(e.InnerException);
 			}
 			return null;
 		}
@@ -189,18 +173,11 @@ namespace UnityEngine
 				return best;
 			for (Type t = type; best == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (m.Name != name || m.IsGenericMethodDefinition)
-						continue;
-					int n = m.GetParameters().Length;
-					if (n == argc)
+					if (m.Name == name && m.GetParameters().Length == argc)
 					{
 						best = m;
 						break;
 					}
-					if (n == 0 && best == null)
-						best = m;
-				}
 			methods[key] = best;
 			return best;
 		}
@@ -253,13 +230,11 @@ namespace UnityEngine
 				Call(b, "OnDisable");
 		}
 
-		internal static void Destroy(Object obj, float t)
+		internal static void Destroy(Object obj)
 		{
 			if (ReferenceEquals(obj, null) || obj.destroyed)
 				return;
-			if (t > 0f)
-				timedDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
-			else if (inFrame)
+			if (inFrame)
 				toDestroy.Add(obj);
 			else
 				DestroyNow(obj);
@@ -267,12 +242,6 @@ namespace UnityEngine
 
 		static void FlushDestroy()
 		{
-			foreach (KeyValuePair<Object, float> p in timedDestroy.ToArray())
-				if (p.Value <= Time.time + 1e-4f)
-				{
-					timedDestroy.Remove(p);
-					toDestroy.Add(p.Key);
-				}
 			while (toDestroy.Count > 0)
 			{
 				Object o = toDestroy[0];
@@ -295,8 +264,6 @@ namespace UnityEngine
 					p.children.Remove(go.transform);
 				MarkDestroyed(go);
 			}
-			else if (obj is Transform)
-				Debug.LogError("Can't destroy Transform component of '" + obj.name + "'.");
 			else if (obj is Component c)
 			{
 				Retire(c);

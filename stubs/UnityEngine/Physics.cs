@@ -46,13 +46,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Stops contacts between the two colliders.</summary>
-		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
-		{
-			if (ignore)
-				ignored.Add(Key(collider1, collider2));
-			else
-				ignored.Remove(Key(collider1, collider2));
-		}
+		public static void IgnoreCollision(Collider collider1, Collider collider2) { ignored.Add(Key(collider1, collider2)); }
 
 		static List<Collider> Live()
 		{
@@ -156,10 +150,10 @@ namespace UnityEngine
 		{
 			if (!to || !to.gameObject.activeInHierarchy)
 				return;
-			to.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+			to.gameObject.Send(message, arg);
 			Rigidbody rb = to.attachedRigidbody;
 			if (rb != null && rb.gameObject != to.gameObject)
-				rb.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+				rb.gameObject.Send(message, arg);
 		}
 
 		/// <summary>Whether two shapes touch (within skin); normal points from b toward a, depth is the overlap.</summary>

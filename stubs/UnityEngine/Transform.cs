@@ -4,9 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	/// <summary>Space in which Translate and Rotate work.</summary>
-	public enum Space { World, Self }
-
 	/// <summary>Position, rotation and scale of a GameObject, relative to its parent.</summary>
 	public class Transform : Component, IEnumerable
 	{
@@ -54,29 +51,7 @@ namespace UnityEngine
 		static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-
-		/// <summary>A child by name, or a path "a/b/c" of names.</summary>
-		public Transform Find(string name)
-		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.children)
-					if (!c.destroyed && c.name == part)
-					{
-						next = c;
-						break;
-					}
-				if (next == null)
-					return null;
-				t = next;
-			}
-			return t;
-		}
 
 
 		public Vector3 position
@@ -94,27 +69,6 @@ namespace UnityEngine
 		public Vector3 lossyScale
 		{
 			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 forward
-		{
-			get { return rotation * Vector3.forward; }
-		}
-
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-		}
-
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
 		}
 
 		/// <summary>Local point to world point.</summary>
@@ -138,22 +92,8 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
-
-
-		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
-		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self)
-				localRotation = localRotation * q;
-			else
-				rotation = q * rotation;
-		}
-
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
+		/// <summary>Moves along the object's own axes.</summary>
+		public void Translate(Vector3 translation) { position += TransformDirection(translation); }
 
 		/// <summary>Turns the forward axis toward the target, keeping worldUp up.</summary>
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -164,6 +104,5 @@ namespace UnityEngine
 		}
 
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 	}
 }
