@@ -15,6 +15,8 @@ public class Agent : MonoBehaviour
 	AnimationController _animationController;
 	bool _visible = true;
 	bool shown = true;
+	bool sceneSet;
+	Scene _scene;
 
 	/// <summary>
 	/// Setting another template replaces the puppet.
@@ -57,16 +59,21 @@ public class Agent : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The scene this agent belongs to; only fighters are given one, and they count as in every scene.
+	/// The scene this agent belongs to; an agent given none is in every scene.
 	/// </summary>
-	public Scene scene;
+	public Scene scene
+	{
+		get { return _scene; }
+		set
+		{
+			_scene = value;
+			sceneSet = true;
+		}
+	}
 
-	/// <summary>
-	/// Whether the agent is in the loaded scene: every agent is, as each scene builds its own.
-	/// </summary>
 	public virtual bool inScene
 	{
-		get { return true; }
+		get { return !sceneSet || Application.loadedLevelName == _scene.ToString(); }
 	}
 
 	public Vector3 position
