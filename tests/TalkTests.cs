@@ -31,9 +31,6 @@ public class TalkTests
 	public void ClickingTheAgentWalksUpTalksAndTheTalkCountsForTheAward()
 	{
 		string save = Host.NewSave();
-		Directory.CreateDirectory(Path.Combine(save, "SaveGame"));
-		File.WriteAllText(Path.Combine(save, "SaveGame", "InfoController.json"),
-			"[\"table\",{\"variables\":[\"table\",{\"NPC_Speak_Atakus\":[\"float\",1],\"NPC_Speak_Berix\":[\"float\",1]}]}]");
 		string[] s = Screens(Host.Run(enter + "mouseon Tarduk\nmouseclick\nframes 5\nscreen\nframes 300\nscreen\nclick OK\nframes 30\n"
 			+ "mouseon ShowRoomGate\nmouseclick\nframes 150\nscreen\n", save));
 		Assert.DoesNotContain(tardukSays, s[1]);
