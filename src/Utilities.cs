@@ -69,7 +69,7 @@ public static class Utilities
 
 	public static bool RectContainsPoint(Rect rect, Vector2 point)
 	{
-		return point.x >= rect.x && point.x < rect.x + rect.width && point.y >= rect.y && point.y < rect.y + rect.height;
+		return rect.Contains(point);
 	}
 
 	/// <summary>
