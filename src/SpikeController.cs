@@ -176,6 +176,7 @@ public class SpikeController : MiniGame
 		ResetTeam(team1, Vector3.forward);
 		ResetTeam(team2, Vector3.back);
 		playerInput.glatorian = team1.players[0];
+		playerInput.glatorian.aiModule.enabled = false;
 		playTime = TimeSpan.FromSeconds(matchLength);
 		leftScoreRect = new Rect(0, 0, scoreBoardBackground.width / 4f, scoreBoardBackground.height);
 		timerRect = new Rect(scoreBoardBackground.width / 4f, 0, scoreBoardBackground.width / 2f, scoreBoardBackground.height);
@@ -200,8 +201,6 @@ public class SpikeController : MiniGame
 		// Makes sure team2 is at least one goal ahead, so a forced end always counts as a loss for
 		// the player.
 		team2.goals = Mathf.Max(team1.goals + 1, team2.goals);
-		if(ball != null)
-			Destroy(ball.gameObject);
 		
 		StopCombat();
 	}
@@ -210,6 +209,9 @@ public class SpikeController : MiniGame
 	{
 		// Sets the backing field directly rather than the playing property.
 		_playing = false;
+		// Takes the ball out, so a shot still in the air can't score after the end.
+		if(ball != null)
+			Destroy(ball.gameObject);
 
 		CameraController.@get.ClearPrimaryBehaviour();
 		CameraController.@get.ClearEffect();

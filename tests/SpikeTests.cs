@@ -15,8 +15,10 @@ public class SpikeTests
 	// The dropped ball bounces to (7.8, -5.4): the captain runs there and catches it (frame 351).
 	const string Catch = Tutorial + "frames 250\nhold DownArrow\nhold RightArrow\nframes 69\nrelease DownArrow\nframes 12\n"
 		+ "release RightArrow\nframes 5\n";
-	// Runs near team2's goal and shoots: 1:0, the ball then drops at team2's captain.
-	const string Goal = Catch + "hold DownArrow\nhold LeftArrow\nframes 30\nrelease DownArrow\nrelease LeftArrow\nframes 5\npress V\n";
+	// Runs near team2's goal (frame 391, 1:56:18 left); shooting there scores in about 33 frames.
+	const string NearGoal = Catch + "hold DownArrow\nhold LeftArrow\nframes 30\nrelease DownArrow\nrelease LeftArrow\nframes 5\n";
+	// Shoots: 1:0, the ball then drops at team2's captain.
+	const string Goal = NearGoal + "press V\n";
 
 	static Host.Result Run(string script, string save = null)
 	{
@@ -90,13 +92,15 @@ public class SpikeTests
 	{
 		// At frame 720 team2's captain tackles the player's fighter (game time frozen, slider
 		// shown); pressing V for the defender wins the ball back, not pressing loses it.
-		Host.Result run = Run(Arena + "frames 285\nscreen\nframes 80\nscreen\nframes 300\nscreen\n");
-		string tackle = Screens(run, 1);
+		// At the kickoff the player's captain is steered, not driven by its AI.
+		Host.Result run = Run(Arena + "frames 200\nscreen\nframes 85\nscreen\nframes 80\nscreen\nframes 300\nscreen\n");
+		Assert.Contains("[label] Team1 #0: HUMAN", Screens(run, 1));
+		string tackle = Screens(run, 2);
 		Assert.Contains("[slider", tackle);
 		Assert.Contains("[label] Team2 #0: TACKLE", tackle);
 		Assert.Contains("[label] Team1 #0: MOVE_TO_NEAR_PASS", tackle);
 		Assert.Contains("[label] Team2 #1: INTERRUPT_SHOT", tackle);
-		AssertHolder(Screens(run, 2), "Team2 #0");
+		AssertHolder(Screens(run, 3), "Team2 #0");
 		Assert.Contains("[texture] ScoreBoard 320x64\n[label] 0\n[label] 0\n[label] 1\n[label] 1\n", run.lastScreen);
 
 		string votes = "";
@@ -126,6 +130,12 @@ public class SpikeTests
 		Assert.Contains("scene ShowRoom) ---\n[label] Congratulations\n[label] You unlocked 2 new awards!", run.lastScreen);
 		Assert.Contains("\"spikesWon\":[\"int\",1]", Avatar(save));
 		Assert.Contains("\"spikesLost\":[\"int\",0]", Avatar(save));
+		// A shot still in the air at time up scores nothing: one draw, shown and recorded once.
+		save = Host.NewSave();
+		run = Run(NearGoal + "frames 5789\npress V\nframes 100\nscreen\n", save);
+		Assert.Contains("[label] 0:00:00\n[label] Draw!\n[button] (tooltip: Exit) (image: Exit)\n[sound]", run.lastScreen);
+		Assert.Contains("\"spikesDraw\":[\"int\",1]", Avatar(save));
+		Assert.Contains("\"spikesWon\":[\"int\",0]", Avatar(save));
 	}
 
 	[Fact]
