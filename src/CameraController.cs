@@ -30,7 +30,7 @@ public class CameraController : MonoBehaviour
 	public Camera closeCamera { get; private set; }
 
 	/// <summary>
-	/// Horizontal angle of the view, in radians; 0 looks along +z.
+	/// Horizontal angle of the view, in radians; 0 looks along -z, PI along +z.
 	/// </summary>
 	public float azimuth;
 
@@ -93,7 +93,7 @@ public class CameraController : MonoBehaviour
 		float radius = Mathf.Max(sphere.radius, 1.0f);
 		float distance = radius / Mathf.Sin(closeCamera.fieldOfView * 0.5f * Mathf.Deg2Rad);
 		float up = elevation * Mathf.Deg2Rad;
-		Vector3 direction = new Vector3(-Mathf.Sin(azimuth) * Mathf.Cos(up), Mathf.Sin(up), -Mathf.Cos(azimuth) * Mathf.Cos(up));
+		Vector3 direction = new Vector3(Mathf.Sin(azimuth) * Mathf.Cos(up), Mathf.Sin(up), Mathf.Cos(azimuth) * Mathf.Cos(up));
 		transform.position = sphere.center + direction * distance;
 		transform.LookAt(sphere.center);
 	}

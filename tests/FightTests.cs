@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// The fight game through the host: showroom Fight button, opponent, the fight with keys, end screen, back.
-/// Player1 (Gresh) starts at x 4, Berix at x -4; Right walks toward Berix. In the tutorial (first fight)
+/// Player1 (Gresh) starts at x 4, Berix at x -4; Left walks toward Berix. In the tutorial (first fight)
 /// Berix is driven by the second player's keys (q light, e heavy, r thornax, w dodge).
 /// </summary>
 public class FightTests
@@ -22,7 +22,7 @@ public class FightTests
 			+ "press Z\nframes 60\n"
 			+ "hold C\nframes 50\nrelease C\nframes 100\nscreen\n"
 			+ "hold C\nframes 50\nrelease C\nframes 40\npress W\nframes 100\nscreen\n"
-			+ "hold RightArrow\nframes 220\nrelease RightArrow\nframes 5\n"
+			+ "hold LeftArrow\nframes 220\nrelease LeftArrow\nframes 5\n"
 			+ "press E\nframes 5\nhold V\nframes 100\nscreen\nframes 100\nscreen\nrelease V\nframes 60\n"
 			+ "press Q\nframes 5\npress UpArrow\nframes 100\n"
 			+ Repeat("press Z\nframes 60\n", 2) + Repeat("press X\nframes 60\n", 10) + "screen\n"
@@ -108,8 +108,8 @@ public class FightTests
 		// Backing into the wall, then walking on: without the wall or the stop at the other fighter the
 		// heavy attack would land out of reach.
 		string save = Host.NewSave();
-		Host.Result run = Host.Run(toFight + "frames 240\nhold LeftArrow\nframes 500\nrelease LeftArrow\n"
-			+ "hold RightArrow\nframes 600\nrelease RightArrow\npress X\nframes 80\n"
+		Host.Result run = Host.Run(toFight + "frames 240\nhold RightArrow\nframes 500\nrelease RightArrow\n"
+			+ "hold LeftArrow\nframes 600\nrelease LeftArrow\npress X\nframes 80\n"
 			+ "press Escape\nframes 5\nscreen\nframes 100\nclick Continue\nframes 5\nscreen\n"
 			+ forfeit + "screen\nclick Try again\nframes 60\nscreen\n", save);
 		string[] s = Screens(run);
@@ -147,7 +147,7 @@ public class FightTests
 		// does nothing; a dodge still in its first half when the light attack lands does not count.
 		Host.Result run = Host.Run(toFight + "frames 240\nhold R\nframes 20\nrelease R\nframes 5\n"
 			+ "hold C\nframes 45\nrelease C\nframes 100\nscreen\n"
-			+ "hold RightArrow\nframes 250\nrelease RightArrow\nhold C\nframes 60\nscreen\nrelease C\n"
+			+ "hold LeftArrow\nframes 250\nrelease LeftArrow\nhold C\nframes 60\nscreen\nrelease C\n"
 			+ "press Q\nframes 30\npress UpArrow\nframes 100\n" + forfeit + "screen\n");
 		string[] s = Screens(run);
 		Assert.Equal(2, Count(Hud(s[0])[1], "ThornaxCharge 24x24"));

@@ -12,11 +12,11 @@ public class SpikeTests
 	// Forfeits the tutorial, returns to the showroom and enters the arena (AI on).
 	const string Arena = Tutorial + "frames 250\npress Escape\nframes 2\nclick Give up\nframes 3\nclick Exit\nframes 100\n"
 		+ "mouseon ExitGate\nmouseclick\nframes 5\nclick Spike game\n";
-	// The dropped ball bounces to (7.8, -5.4): the captain runs there and catches it (frame 351).
-	const string Catch = Tutorial + "frames 250\nhold DownArrow\nhold RightArrow\nframes 69\nrelease DownArrow\nframes 12\n"
-		+ "release RightArrow\nframes 5\n";
-	// Runs near team2's goal (frame 391, 1:56:18 left); shooting there scores in about 33 frames.
-	const string NearGoal = Catch + "hold DownArrow\nhold LeftArrow\nframes 30\nrelease DownArrow\nrelease LeftArrow\nframes 5\n";
+	// The dropped ball bounces to (7.8, -5.4): the captain runs there and catches it (frame 368).
+	const string Catch = Tutorial + "frames 250\nhold LeftArrow\nframes 45\nrelease LeftArrow\nhold UpArrow\nframes 60\n"
+		+ "release UpArrow\nframes 5\n";
+	// Runs near team2's goal (frame 410, 1:55:70 left); shooting there scores in about 33 frames.
+	const string NearGoal = Catch + "hold UpArrow\nhold RightArrow\nframes 30\nrelease UpArrow\nrelease RightArrow\nframes 5\n";
 	// Shoots: 1:0, the ball then drops at team2's captain.
 	const string Goal = NearGoal + "press V\n";
 
@@ -57,7 +57,7 @@ public class SpikeTests
 	[Fact]
 	public void ArrowKeysSteerTheCaptainOntoTheBall()
 	{
-		// Without steering nobody gets the ball; steering down-right through the camera catches it.
+		// Without steering nobody gets the ball; steering up-left through the camera catches it.
 		Assert.DoesNotContain("[label] ball", Run(Tutorial + "frames 336\nscreen\n").lastScreen);
 		AssertHolder(Run(Catch + "screen\n").lastScreen, "Team1 #0: HUMAN");
 	}
@@ -69,7 +69,7 @@ public class SpikeTests
 		AssertHolder(Run(Catch + "press Z\nframes 100\nscreen\n").lastScreen, "Team1 #2: HUMAN");
 		// After running away from the loose ball, Z hands control to the nearer Team1 #1; the
 		// captain gets its AI back.
-		string screen = Run(Tutorial + "frames 250\nhold UpArrow\nframes 20\nrelease UpArrow\nframes 60\npress Z\nframes 2\nscreen\n").lastScreen;
+		string screen = Run(Tutorial + "frames 250\nhold DownArrow\nframes 20\nrelease DownArrow\nframes 60\npress Z\nframes 2\nscreen\n").lastScreen;
 		Assert.Contains("[label] Team1 #0: IDLE\n[label] Team1 #1: HUMAN", screen);
 	}
 
@@ -79,7 +79,7 @@ public class SpikeTests
 		Host.Result run = Run(Goal + "frames 60\nscreen\n");
 		Assert.Contains("[label] 1\n[label] 1\n[label] 0\n[label] 0\n", run.lastScreen);
 		// Then tackles team2's captain: two more presses are votes for the attacker.
-		string tackle = Goal + "frames 200\nhold DownArrow\nframes 52\nrelease DownArrow\npress V\nframes 2\n";
+		string tackle = Goal + "frames 200\nhold UpArrow\nframes 52\nrelease UpArrow\npress V\nframes 2\n";
 		run = Run(tackle + "press V\nframes 2\npress V\nframes 2\nscreen\nframes 80\nscreen\n");
 		Assert.Contains("[slider 0.239 in -1..1]", Screens(run, 1));
 		AssertHolder(Screens(run, 2), "Team1 #0: HUMAN");
@@ -115,8 +115,8 @@ public class SpikeTests
 	public void AfterAGoalTheTeamsResetAndTheBallDropsAtTheConcedingCaptain()
 	{
 		Host.Result run = Run(Goal + "frames 60\nscreen\nframes 100\nscreen\nframes 60\nscreen\n");
-		Assert.Contains("[label] 1:55:42\n[label] 1:55:42\n[label] 2\n", Screens(run, 1));
-		Assert.Contains("[label] 1:55:42\n[label] 1:55:42\n[label] Play!", Screens(run, 2));
+		Assert.Contains("[label] 1:54:94\n[label] 1:54:94\n[label] 2\n", Screens(run, 1));
+		Assert.Contains("[label] 1:54:94\n[label] 1:54:94\n[label] Play!", Screens(run, 2));
 		AssertHolder(run.lastScreen, "Team2 #0: HUMAN");
 	}
 
@@ -132,7 +132,7 @@ public class SpikeTests
 		Assert.Contains("\"spikesLost\":[\"int\",0]", Avatar(save));
 		// A shot still in the air at time up scores nothing: one draw, shown and recorded once.
 		save = Host.NewSave();
-		run = Run(NearGoal + "frames 5789\npress V\nframes 100\nscreen\n", save);
+		run = Run(NearGoal + "frames 5764\npress V\nframes 300\nscreen\n", save);
 		Assert.Contains("[label] 0:00:00\n[label] Draw!\n[button] (tooltip: Exit) (image: Exit)\n[sound]", run.lastScreen);
 		Assert.Contains("\"spikesDraw\":[\"int\",1]", Avatar(save));
 		Assert.Contains("\"spikesWon\":[\"int\",0]", Avatar(save));
@@ -156,7 +156,7 @@ public class SpikeTests
 		// Team2's captain holds the dropped ball; Get ball (the first row's) takes it for Team1 #0.
 		AssertHolder(Run(Goal + "frames 220\nclick Get ball\nframes 2\nscreen\n").lastScreen, "Team1 #0: HUMAN");
 		// With the AI toggled on, the captain left by a switch plays on its own.
-		string switchAway = "frames 250\nhold UpArrow\nframes 20\nrelease UpArrow\nframes 60\n";
+		string switchAway = "frames 250\nhold DownArrow\nframes 20\nrelease DownArrow\nframes 60\n";
 		string screen = Run(Tutorial + switchAway + "click AI enabled\nframes 1\npress Z\nframes 2\nscreen\n").lastScreen;
 		Assert.Contains("[toggle on] AI enabled", screen);
 		Assert.Contains("[label] Team1 #0: MOVE_TO_NEAR_PASS", screen);
