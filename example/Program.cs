@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -9,7 +10,7 @@ using UnityEngine;
 public static class Program
 {
 	const string usage = "commands: frames N | press KEY | hold KEY | release KEY | click TEXT | type [MATCH =] TEXT | slide MATCH VALUE"
-		+ " | mouse X Y | mouseon OBJECT | mousedown | mouseup | mouseclick | screen | editor | # comment";
+		+ " | mouse X Y | mouseon OBJECT | mousedown | mouseup | mouseclick | effect NAME | screen | editor | # comment";
 
 	/// <summary>Arguments: [--save DIR] [--seed N].</summary>
 	public static int Main(string[] args)
@@ -95,9 +96,15 @@ public static class Program
 			case "mouseclick":
 				Engine.Click();
 				break;
+			case "effect":
+				Type effect = Array.Find(typeof(GameController).Assembly.GetTypes(), t => t.GetCustomAttribute<AddComponentMenu>()?.componentMenu == "Image Effects/" + rest);
+				if (effect == null) Error(output, "no image effect named '" + rest + "'");
+				else ((ImageEffectBase)Camera.main.gameObject.AddComponent(effect)).shader = Shader.Find(rest);
+				break;
 			case "screen":
 				output.WriteLine("--- screen (frame {0}, scene {1}) ---", Time.frameCount, Application.loadedLevelName);
 				output.Write(Engine.Screen());
+				foreach (string s in Engine.blits) output.WriteLine("[blit] " + s);
 				foreach (string s in Engine.sounds) output.WriteLine("[sound] " + s);
 				foreach (string s in Engine.bursts) output.WriteLine("[burst] " + s);
 				Engine.sounds.Clear();

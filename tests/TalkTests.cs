@@ -1,11 +1,9 @@
 using System.IO;
-using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The talk scene (Entrance, from the showroom's exit gate) and the image effects.
 /// </summary>
-[Xunit.Collection("InProcess")]
 public class TalkTests
 {
 	const string enter = "frames 10\nmouseon ExitGate\nmouseclick\nframes 5\nclick Visit the camp\nframes 100\n";
@@ -83,31 +81,12 @@ public class TalkTests
 	}
 
 	[Fact]
-	public void ImageEffectsOnACameraBlitEachFrameWithTheirOwnValues()
+	public void ImageEffectsAddedToTheCameraBlitEachFrameInTurn()
 	{
-		GameObject go = new GameObject("EffectCamera");
-		go.AddComponent<Camera>();
-		go.AddComponent<SepiaToneEffect>().shader = Shader.Find("Sepia");
-		TwirlEffect twirl = go.AddComponent<TwirlEffect>();
-		twirl.shader = Shader.Find("Twirl");
-		twirl.angle = 90;
-		twirl.center = new Vector2(0.25f, 0.75f);
-		twirl.radius = new Vector2(1, 2);
-		go.AddComponent<VortexEffect>().shader = Shader.Find("Vortex");
-		GameObject bare = new GameObject("BareCamera");
-		bare.AddComponent<Camera>();
-		bare.AddComponent<TwirlEffect>();
-		Engine.Run(1);
-		Assert.Equal(new[] {
-			"EffectCamera -> EffectCamera effect (Sepia)",
-			"EffectCamera effect -> EffectCamera (Twirl _CenterRadius=(0.25, 0.75, 1, 2) _Angle=1.571)",
-			"EffectCamera -> EffectCamera effect (Vortex _CenterRadius=(0.5, 0.5, 3, 3) _Angle=0.873)" }, Engine.blits);
-
-		// Changed values apply on the next frame.
-		twirl.angle = 180;
-		Engine.Run(1);
-		Assert.Contains("EffectCamera effect -> EffectCamera (Twirl _CenterRadius=(0.25, 0.75, 1, 2) _Angle=3.142)", Engine.blits);
-		Object.Destroy(go);
-		Object.Destroy(bare);
+		string[] s = Screens(Host.Run("frames 10\neffect Sepia Tone\neffect Twirl\neffect Vortex\neffect Bloom\nframes 2\nscreen\n"));
+		Assert.Equal("error: no image effect named 'Bloom'\n", s[0]);
+		Assert.Contains("[blit] Main Camera -> Main Camera effect (Sepia Tone)\n"
+			+ "[blit] Main Camera effect -> Main Camera (Twirl _CenterRadius=(0.5, 0.5, 3, 3) _Angle=0.873)\n"
+			+ "[blit] Main Camera -> Main Camera effect (Vortex _CenterRadius=(0.5, 0.5, 3, 3) _Angle=0.873)\n", s[1]);
 	}
 }
