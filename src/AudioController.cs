@@ -1,10 +1,11 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// Plays the game's sounds by name. Lives across scenes.
 /// </summary>
-public class AudioController : MonoBehaviour
+public class AudioController : MonoBehaviour, IStorable
 {
 	private static AudioController instance;
 
@@ -51,4 +52,24 @@ public class AudioController : MonoBehaviour
 		}
 		source.PlayOneShot(clip);
 	}
+
+	#region IStorable implementation
+	public string storageID { get { return GetType().ToString(); } }
+
+	public Hashtable storageData
+	{
+		get
+		{
+			Hashtable hashtable = new Hashtable();
+			hashtable["masterVolume"] = masterVolume;
+			return hashtable;
+		}
+		set { masterVolume = (float) value["masterVolume"]; }
+	}
+
+	/// <summary>
+	/// Nothing saved keeps the volume.
+	/// </summary>
+	public Hashtable storageDataDefaults { get { return new Hashtable(); } }
+	#endregion
 }

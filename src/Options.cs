@@ -1,10 +1,11 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
 /// The player's settings. Options.get holds those in use; Options.shadow is the copy the options
 /// screen edits until Apply.
 /// </summary>
-public class Options
+public class Options : IStorable
 {
 	private static Options instance;
 
@@ -88,4 +89,39 @@ public class Options
 	{
 		return Input.GetKeyUp(get.keyBindings[action].key);
 	}
+
+	#region IStorable implementation
+	public string storageID { get { return GetType().ToString(); } }
+
+	/// <summary>
+	/// The quality level and each action's key; a loaded quality level is applied as Apply does.
+	/// </summary>
+	public Hashtable storageData
+	{
+		get
+		{
+			Hashtable hashtable = new Hashtable();
+			Hashtable keys = new Hashtable();
+			foreach (KeyBindingSet.KeyBinding binding in keyBindings.listOfBindings) {
+				keys[binding.name] = binding.key;
+			}
+			hashtable["qualityLevel"] = qualityLevel;
+			hashtable["keyBindings"] = keys;
+			return hashtable;
+		}
+		set
+		{
+			foreach (KeyBindingSet.KeyBinding binding in keyBindings.listOfBindings) {
+				binding.key = (KeyCode) ((Hashtable) value["keyBindings"])[binding.name];
+			}
+			qualityLevel = (int) value["qualityLevel"];
+			QualitySettings.SetQualityLevel(qualityLevel);
+		}
+	}
+
+	/// <summary>
+	/// Nothing saved keeps the default settings.
+	/// </summary>
+	public Hashtable storageDataDefaults { get { return new Hashtable(); } }
+	#endregion
 }

@@ -15,7 +15,7 @@ public class PlayerProfileController
 	}
 
 	/// <summary>
-	/// Loads the saved game (profile, InfoController variables, awards) unless already done.
+	/// Loads the saved game (profile, InfoController variables, awards, options, volume) unless already done.
 	/// </summary>
 	public static void Load()
 	{

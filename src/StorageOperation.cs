@@ -11,7 +11,8 @@ public abstract class StorageOperation
 	public abstract void Execute();
 
 	/// <summary>
-	/// Saves the profile with its avatars, the InfoController variables and the unlocked awards.
+	/// Saves the profile with its avatars, the InfoController variables, the unlocked awards, the
+	/// options in use and the master volume.
 	/// </summary>
 	public class SimpleSaveGame : StorageOperation
 	{
@@ -21,6 +22,8 @@ public abstract class StorageOperation
 			Storage.Save(PlayerProfileController.get.currentProfile);
 			Storage.Save(InfoController.get);
 			Storage.Save(AwardController.get);
+			Storage.Save(Options.get);
+			Storage.Save(AudioController.get);
 		}
 	}
 
@@ -35,6 +38,8 @@ public abstract class StorageOperation
 			Storage.Load(PlayerProfileController.get.currentProfile);
 			Storage.Load(InfoController.get);
 			Storage.Load(AwardController.get);
+			Storage.Load(Options.get);
+			Storage.Load(AudioController.get);
 		}
 	}
 }

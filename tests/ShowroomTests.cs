@@ -161,6 +161,11 @@ public class ShowroomTests
 		Assert.Contains("scene Credits", s[3]);
 		// Closing saved the avatar chosen after the unlock's save.
 		Assert.Contains("\"avatar\":[\"GlatorianID, Game\",\"Atakus\"]", Saved(save, "PlayerProfile.json"));
+		// The next start loads the options in use and the volume.
+		string next = Screens(Host.Run("frames 10\n" + On("BigShield") + Screen, save))[0];
+		Assert.Contains("[slider 1 in 0..5]\n", next);
+		Assert.Contains("[slider 0.5 in 0..1]\n", next);
+		Assert.Contains("[button] X\n[label] Light attack", next);
 	}
 
 	[Fact]
