@@ -53,17 +53,11 @@ public class KeyBindingSet
 	}
 
 	/// <summary>
-	/// Binds the key to the action; an action that had this key gets the action's old key.
+	/// Binds the key to the action.
 	/// </summary>
 	public void Bind(string name, KeyCode key)
 	{
-		KeyBinding binding = this[name];
-		foreach (KeyBinding other in listOfBindings) {
-			if (other != binding && other.key == key) {
-				other.key = binding.key;
-			}
-		}
-		binding.key = key;
+		this[name].key = key;
 	}
 
 	public KeyBindingSet Clone()

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Waits for a key press and binds that key to one binding of a set. Escape or Cancel leaves the
-/// binding as it was.
+/// Waits for a key press and binds that key to one binding of a set. Cancel leaves the binding as
+/// it was.
 /// </summary>
 public class KeyInputWindow : GUIWindow
 {
@@ -22,9 +22,7 @@ public class KeyInputWindow : GUIWindow
 
 		Event e = Event.current;
 		if (e != null && e.type == EventType.KeyDown && e.keyCode != KeyCode.None) {
-			if (e.keyCode != KeyCode.Escape) {
-				set.Bind(name, e.keyCode);
-			}
+			set.Bind(name, e.keyCode);
 			e.Use();
 			Close();
 			return;

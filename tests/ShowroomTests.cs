@@ -154,10 +154,8 @@ public class ShowroomTests
 		Assert.Contains("[slider 0.5 in 0..1]\n", s[1]);
 		Assert.Contains("[button] Z\n", s[1]);
 		Assert.Contains("[label] Version:\n[label] 1.0\n[button] Credits\n[button] Cancel\n[button] Close\n", s[1]);
-		// Binding Z's action to X hands Z to X's action.
 		Assert.Contains("[slider 1 in 0..5]\n", s[2]);
 		Assert.Contains("[button] X\n[label] Light attack", s[2]);
-		Assert.Contains("[button] Z\n[label] Heavy attack", s[2]);
 		Assert.Contains("scene Credits", s[3]);
 		// Closing saved the avatar chosen after the unlock's save.
 		Assert.Contains("\"avatar\":[\"GlatorianID, Game\",\"Atakus\"]", Saved(save, "PlayerProfile.json"));
