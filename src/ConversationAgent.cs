@@ -28,13 +28,10 @@ public class ConversationAgent : Agent
 	}
 
 	/// <summary>
-	/// Opens the talk, unless one is already open.
+	/// Opens the talk.
 	/// </summary>
 	public void Talk(Player player)
 	{
-		if (isTalking) {
-			return;
-		}
 		talking = this;
 		LookAt(player.position);
 		PlayAnimation("Talk");

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Finds walkable ground and paths over it; the walkable areas are the colliders on this object
-/// and its children.
+/// Finds walkable ground and paths over it; the walkable area is the collider on this object.
 /// </summary>
 public class PathFinder : MonoBehaviour
 {
@@ -32,7 +31,7 @@ public class PathFinder : MonoBehaviour
 	public PathMesh GetMesh()
 	{
 		if (mesh == null) {
-			mesh = new PathMesh(GetComponentsInChildren<Collider>(), nodeSize);
+			mesh = new PathMesh(collider, nodeSize);
 		}
 		return mesh;
 	}

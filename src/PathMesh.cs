@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A grid of walkable nodes over the top faces of the given areas, with paths between them.
+/// A grid of walkable nodes over the top face of the given area, with paths between them.
 /// </summary>
 public class PathMesh
 {
@@ -10,36 +10,21 @@ public class PathMesh
 	private Vector3 origin;
 	private float nodeSize;
 
-	public PathMesh(Collider[] areas, float nodeSize)
+	public PathMesh(Collider area, float nodeSize)
 	{
 		this.nodeSize = nodeSize;
-		Bounds all = areas[0].bounds;
-		foreach (Collider area in areas) {
-			all.Encapsulate(area.bounds);
-		}
-		origin = all.min;
-		int width = Mathf.CeilToInt(all.size.x / nodeSize);
-		int depth = Mathf.CeilToInt(all.size.z / nodeSize);
+		Bounds b = area.bounds;
+		origin = b.min;
+		int width = Mathf.CeilToInt(b.size.x / nodeSize);
+		int depth = Mathf.CeilToInt(b.size.z / nodeSize);
 		nodes = new PathNode[width, depth];
 		for (int x = 0; x < width; x++) {
 			for (int z = 0; z < depth; z++) {
-				float cx = origin.x + (x + 0.5f) * nodeSize;
-				float cz = origin.z + (z + 0.5f) * nodeSize;
-				// The highest area under the cell's centre is the one walked on.
-				foreach (Collider area in areas) {
-					Bounds b = area.bounds;
-					if (cx >= b.min.x && cx <= b.max.x && cz >= b.min.z && cz <= b.max.z
-					    && (nodes[x, z] == null || b.max.y > nodes[x, z].position.y)) {
-						nodes[x, z] = new PathNode(new Vector3(cx, b.max.y, cz));
-					}
-				}
+				nodes[x, z] = new PathNode(new Vector3(origin.x + (x + 0.5f) * nodeSize, b.max.y, origin.z + (z + 0.5f) * nodeSize));
 			}
 		}
 		for (int x = 0; x < width; x++) {
 			for (int z = 0; z < depth; z++) {
-				if (nodes[x, z] == null) {
-					continue;
-				}
 				for (int dx = -1; dx <= 1; dx++) {
 					for (int dz = -1; dz <= 1; dz++) {
 						PathNode other = GetNode(x + dx, z + dz);
@@ -69,16 +54,12 @@ public class PathMesh
 	}
 
 	/// <summary>
-	/// The points to walk through from start (on the grid) to end (the last), or null when end
-	/// cannot be reached.
+	/// The points to walk through from start to end (the last), both on the grid.
 	/// </summary>
 	public List<Vector3> FindPath(Vector3 start, Vector3 end)
 	{
 		PathNode goal = GetNodeFromPosition(end, true);
 		PathNode first = GetNodeFromPosition(start, true);
-		if (goal == null) {
-			return null;
-		}
 
 		// Dijkstra over the grid; grids here are small, so the open list is a plain list.
 		Dictionary<PathNode, float> cost = new Dictionary<PathNode, float>();
@@ -107,9 +88,6 @@ public class PathMesh
 					cameFrom[next] = current;
 				}
 			}
-		}
-		if (!cost.ContainsKey(goal)) {
-			return null;
 		}
 
 		List<Vector3> path = new List<Vector3>();

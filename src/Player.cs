@@ -69,20 +69,13 @@ public class Player : Agent
 			return;
 		}
 		Walk(agent.position + away.normalized * talkDistance * 0.8f);
-		// Nowhere to walk to: talk from here.
-		if (path.Count == 0) {
-			StartTalk();
-		}
 	}
 
 	void Walk(Vector3 target)
 	{
 		path.Clear();
-		List<Vector3> found = PathFinder.get.GetMesh().FindPath(position, target);
-		if (found != null) {
-			path.AddRange(found);
-		}
-		BlendAnimation(path.Count > 0 ? walkAnimation : idleAnimation, blendTime);
+		path.AddRange(PathFinder.get.GetMesh().FindPath(position, target));
+		BlendAnimation(walkAnimation, blendTime);
 	}
 
 	void StartTalk()
