@@ -15,18 +15,11 @@ public static class Storage
 	public static string directory = "/";
 
 	/// <summary>
-	/// Runs the operation; an error is logged and the directory is restored afterwards.
+	/// Runs the operation.
 	/// </summary>
 	public static void Execute(StorageOperation operation)
 	{
-		string dir = directory;
-		try {
-			operation.Execute();
-		} catch (Exception e) {
-			Debug.LogError("Storage operation " + operation.GetType().Name + " failed: " + e);
-		} finally {
-			directory = dir;
-		}
+		operation.Execute();
 	}
 
 	/// <summary>

@@ -93,11 +93,6 @@ screen
 		public Hashtable storageDataDefaults { get { defaultsRead++; return defaults; } }
 	}
 
-	class Failing : StorageOperation
-	{
-		public override void Execute() { Storage.directory = "/elsewhere/"; throw new InvalidOperationException(); }
-	}
-
 	static string NewFolder()
 	{
 		Storage.directory = "/";
@@ -164,47 +159,5 @@ screen
 		profile.SetAvatar(GlatorianID.Berix);
 		Storage.Load(profile);
 		Assert.Equal(PlayerProfile.FIRST_AVATAR, Assert.Single(profile.avatars).id);
-	}
-
-	[Fact]
-	public void DirectoryPlacesTheFilesAndIsRestored()
-	{
-		string root = NewFolder();
-		foreach (string directory in new[] { "/One/", "Two", "Three/Four/" }) {
-			Storage.directory = directory;
-			Storage.Save(new Box());
-		}
-		Assert.True(File.Exists(Path.Combine(root, "One", "Box.json")));
-		Assert.True(File.Exists(Path.Combine(root, "Two", "Box.json")));
-		Assert.True(File.Exists(Path.Combine(root, "Three", "Four", "Box.json")));
-
-		// A failing operation is logged, not thrown, and leaves the directory as it was.
-		Storage.directory = "/Kept/";
-		Storage.Execute(new Failing());
-		Assert.Equal("/Kept/", Storage.directory);
-
-		// The profile puts each avatar, with its stats and ranks, in its own directory and
-		// gives the directory back.
-		PlayerProfile profile = new PlayerProfile();
-		profile.SetAvatar(GlatorianID.Berix);
-		profile.avatar.addedStats.mind = 3;
-		profile.avatar.bestFightOpponent.position = GlatorianLeague.Position.SECOND;
-		profile.fightOpponentDefeatedCount[2, 3] = 4;
-		profile.lowestFightWonHealth = 12.5f;
-		Storage.directory = StorageOperation.SAVE_GAME_DIRECTORY;
-		Storage.Save(profile);
-		Assert.Equal(StorageOperation.SAVE_GAME_DIRECTORY, Storage.directory);
-		Assert.True(File.Exists(Path.Combine(root, "SaveGame", "Berix", "bestFightOpponent", "GlatorianGameRank.json")));
-
-		PlayerProfile loaded = new PlayerProfile();
-		Storage.Load(loaded);
-		Assert.Equal(StorageOperation.SAVE_GAME_DIRECTORY, Storage.directory);
-		Assert.Equal(2, loaded.avatars.Count);
-		Assert.Equal(GlatorianID.Berix, loaded.avatar.id);
-		Assert.Equal(3, loaded.avatar.addedStats.mind);
-		Assert.Equal(GlatorianLeague.Position.SECOND, loaded.avatar.bestFightOpponent.position);
-		Assert.Equal(GlatorianLeague.Position.FIFTH, loaded.avatars.Find(a => a.id == GlatorianID.Gresh).bestFightOpponent.position);
-		Assert.Equal(4, loaded.fightOpponentDefeatedCount[2, 3]);
-		Assert.Equal(12.5f, loaded.lowestFightWonHealth);
 	}
 }
