@@ -8,6 +8,5 @@ public enum GlatorianID
 	Atakus = 2,
 	Berix = 3,
 	Metus = 4,
-	Raanu = 5,
-	Tarduk = 6
+	Raanu = 5
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// The character model an agent spawns; shares members and values with GlatorianID.
+/// The character model an agent spawns; the fighters share members and values with GlatorianID.
 /// </summary>
 public enum TemplateID
 {
