@@ -30,7 +30,7 @@ public class AudioController : MonoBehaviour
 	public float masterVolume
 	{
 		get { return AudioListener.volume; }
-		set { AudioListener.volume = Mathf.Clamp01(value); }
+		set { AudioListener.volume = value; }
 	}
 
 	void Awake()

@@ -90,8 +90,7 @@ public class CameraController : MonoBehaviour
 			return;
 		}
 		Sphere sphere = primaryBehaviour();
-		float radius = Mathf.Max(sphere.radius, 1.0f);
-		float distance = radius / Mathf.Sin(closeCamera.fieldOfView * 0.5f * Mathf.Deg2Rad);
+		float distance = sphere.radius / Mathf.Sin(closeCamera.fieldOfView * 0.5f * Mathf.Deg2Rad);
 		float up = elevation * Mathf.Deg2Rad;
 		Vector3 direction = new Vector3(-Mathf.Sin(azimuth) * Mathf.Cos(up), Mathf.Sin(up), -Mathf.Cos(azimuth) * Mathf.Cos(up));
 		transform.position = sphere.center + direction * distance;

@@ -68,7 +68,7 @@ public class LevelLoader : MonoBehaviour
 		float start = Time.realtimeSinceStartup;
 		float t = 0.0f;
 		while (t < 1.0f) {
-			t = fadeTime > 0.0f ? Mathf.Clamp01((Time.realtimeSinceStartup - start) / fadeTime) : 1.0f;
+			t = Mathf.Clamp01((Time.realtimeSinceStartup - start) / fadeTime);
 			CameraController.get.fade = Mathf.Lerp(from, to, t);
 			yield return 0;
 		}
