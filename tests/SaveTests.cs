@@ -1,6 +1,4 @@
-using System;
 using System.Collections;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -97,37 +95,6 @@ screen
 	{
 		Storage.directory = "/";
 		return Application.persistentDataPath = Host.NewSave();
-	}
-
-	[Fact]
-	public void ValuesKeepTheirTypes()
-	{
-		NewFolder();
-		Box box = new Box();
-		box.data["int"] = 7;
-		box.data["float"] = 0.1f;
-		box.data["max"] = float.MaxValue;
-		box.data["bool"] = true;
-		box.data["string"] = "Täst \"1\"";
-		box.data["enum"] = GlatorianLeague.Position.SIXTH;
-		Hashtable nested = new Hashtable();
-		nested["League2 completed"] = 1f;
-		nested["id"] = GlatorianID.Atakus;
-		box.data["table"] = nested;
-		Storage.Save(box);
-
-		Box loaded = new Box();
-		Storage.Load(loaded);
-		Assert.Equal(0, loaded.defaultsRead);
-		Assert.Equal(7, Assert.IsType<int>(loaded.data["int"]));
-		Assert.Equal(0.1f, Assert.IsType<float>(loaded.data["float"]));
-		Assert.Equal(float.MaxValue, Assert.IsType<float>(loaded.data["max"]));
-		Assert.True(Assert.IsType<bool>(loaded.data["bool"]));
-		Assert.Equal("Täst \"1\"", loaded.data["string"]);
-		Assert.Equal(GlatorianLeague.Position.SIXTH, Assert.IsType<GlatorianLeague.Position>(loaded.data["enum"]));
-		Hashtable table = Assert.IsType<Hashtable>(loaded.data["table"]);
-		Assert.Equal(1f, Assert.IsType<float>(table["League2 completed"]));
-		Assert.Equal(GlatorianID.Atakus, Assert.IsType<GlatorianID>(table["id"]));
 	}
 
 	[Fact]

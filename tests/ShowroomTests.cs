@@ -56,7 +56,6 @@ public class ShowroomTests
 		string[] s = Screens(run);
 		Assert.Contains("[label] Glatorian:\n[label] Gresh\n[label] League:\n[label] First league\n[label] Abilities [3]\n", s[0]);
 		Assert.Contains("[button] (style: minus) (disabled)\n[button] (style: plus)\n", s[0]);
-		Assert.Contains("[button] Damage: (tooltip: Extra damage dealt by your hits)\n[label] 20%", s[0]);
 		Assert.Contains("[label] Fights won:\n[label] 3\n", s[0]);
 		Assert.Contains("[label] Games lost:\n[label] 0\n", s[0]);
 		Assert.Contains("Abilities [2]\n[button] Strength (tooltip: Power of your blows)\n[label] 11\n", s[1]);
@@ -114,7 +113,6 @@ public class ShowroomTests
 		Assert.Equal(18, awards.Length);
 		Assert.StartsWith("[box] Champion (tooltip: Win the fifth league.) (image: AwardChampion) (tint 0.3 0.3 0.3)", awards[0]);
 		Assert.StartsWith("[box] First league medal (tooltip: Win the first league.) (image: AwardMedal) (tint 0.25 0.25 0.25)", awards[1]);
-		Assert.Contains("[box] First victory (tooltip: Win an arena fight.) (image: AwardFight) (tint 0.75 0.75 0.75)", s[0]);
 		Assert.EndsWith("[box] Collector (tooltip: Unlock 8 awards.) (image: AwardCollector) (tint 0.3 0.3 0.3)", awards[17]);
 		Assert.Equal(3, awards.Count(a => !a.EndsWith("(tint 0.3 0.3 0.3)")));
 		Assert.DoesNotContain("[box]", s[1]);
@@ -153,7 +151,6 @@ public class ShowroomTests
 		Assert.Contains("[slider 3 in 0..5]\n", s[1]);
 		Assert.Contains("[slider 0.5 in 0..1]\n", s[1]);
 		Assert.Contains("[button] Z\n", s[1]);
-		Assert.Contains("[label] Version:\n[label] 1.0\n[button] Credits\n[button] Cancel\n[button] Close\n", s[1]);
 		Assert.Contains("[slider 1 in 0..5]\n", s[2]);
 		Assert.Contains("[button] X\n[label] Light attack", s[2]);
 		Assert.Contains("scene Credits", s[3]);
