@@ -20,6 +20,5 @@ namespace UnityEngine
 
 		/// <summary>Grows to include the point.</summary>
 		public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
-		public void Encapsulate(Bounds bounds) { Encapsulate(bounds.min); Encapsulate(bounds.max); }
 	}
 }
