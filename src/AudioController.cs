@@ -31,7 +31,7 @@ public class AudioController : MonoBehaviour, IStorable
 	public float masterVolume
 	{
 		get { return AudioListener.volume; }
-		set { AudioListener.volume = Mathf.Clamp01(value); }
+		set { AudioListener.volume = value; }
 	}
 
 	void Awake()

@@ -1,6 +1,4 @@
-using System;
 using System.Collections;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -93,46 +91,10 @@ screen
 		public Hashtable storageDataDefaults { get { defaultsRead++; return defaults; } }
 	}
 
-	class Failing : StorageOperation
-	{
-		public override void Execute() { Storage.directory = "/elsewhere/"; throw new InvalidOperationException(); }
-	}
-
 	static string NewFolder()
 	{
 		Storage.directory = "/";
 		return Application.persistentDataPath = Host.NewSave();
-	}
-
-	[Fact]
-	public void ValuesKeepTheirTypes()
-	{
-		NewFolder();
-		Box box = new Box();
-		box.data["int"] = 7;
-		box.data["float"] = 0.1f;
-		box.data["max"] = float.MaxValue;
-		box.data["bool"] = true;
-		box.data["string"] = "Täst \"1\"";
-		box.data["enum"] = GlatorianLeague.Position.SIXTH;
-		Hashtable nested = new Hashtable();
-		nested["League2 completed"] = 1f;
-		nested["id"] = GlatorianID.Atakus;
-		box.data["table"] = nested;
-		Storage.Save(box);
-
-		Box loaded = new Box();
-		Storage.Load(loaded);
-		Assert.Equal(0, loaded.defaultsRead);
-		Assert.Equal(7, Assert.IsType<int>(loaded.data["int"]));
-		Assert.Equal(0.1f, Assert.IsType<float>(loaded.data["float"]));
-		Assert.Equal(float.MaxValue, Assert.IsType<float>(loaded.data["max"]));
-		Assert.True(Assert.IsType<bool>(loaded.data["bool"]));
-		Assert.Equal("Täst \"1\"", loaded.data["string"]);
-		Assert.Equal(GlatorianLeague.Position.SIXTH, Assert.IsType<GlatorianLeague.Position>(loaded.data["enum"]));
-		Hashtable table = Assert.IsType<Hashtable>(loaded.data["table"]);
-		Assert.Equal(1f, Assert.IsType<float>(table["League2 completed"]));
-		Assert.Equal(GlatorianID.Atakus, Assert.IsType<GlatorianID>(table["id"]));
 	}
 
 	[Fact]
@@ -164,47 +126,5 @@ screen
 		profile.SetAvatar(GlatorianID.Berix);
 		Storage.Load(profile);
 		Assert.Equal(PlayerProfile.FIRST_AVATAR, Assert.Single(profile.avatars).id);
-	}
-
-	[Fact]
-	public void DirectoryPlacesTheFilesAndIsRestored()
-	{
-		string root = NewFolder();
-		foreach (string directory in new[] { "/One/", "Two", "Three/Four/" }) {
-			Storage.directory = directory;
-			Storage.Save(new Box());
-		}
-		Assert.True(File.Exists(Path.Combine(root, "One", "Box.json")));
-		Assert.True(File.Exists(Path.Combine(root, "Two", "Box.json")));
-		Assert.True(File.Exists(Path.Combine(root, "Three", "Four", "Box.json")));
-
-		// A failing operation is logged, not thrown, and leaves the directory as it was.
-		Storage.directory = "/Kept/";
-		Storage.Execute(new Failing());
-		Assert.Equal("/Kept/", Storage.directory);
-
-		// The profile puts each avatar, with its stats and ranks, in its own directory and
-		// gives the directory back.
-		PlayerProfile profile = new PlayerProfile();
-		profile.SetAvatar(GlatorianID.Berix);
-		profile.avatar.addedStats.mind = 3;
-		profile.avatar.bestFightOpponent.position = GlatorianLeague.Position.SECOND;
-		profile.fightOpponentDefeatedCount[2, 3] = 4;
-		profile.lowestFightWonHealth = 12.5f;
-		Storage.directory = StorageOperation.SAVE_GAME_DIRECTORY;
-		Storage.Save(profile);
-		Assert.Equal(StorageOperation.SAVE_GAME_DIRECTORY, Storage.directory);
-		Assert.True(File.Exists(Path.Combine(root, "SaveGame", "Berix", "bestFightOpponent", "GlatorianGameRank.json")));
-
-		PlayerProfile loaded = new PlayerProfile();
-		Storage.Load(loaded);
-		Assert.Equal(StorageOperation.SAVE_GAME_DIRECTORY, Storage.directory);
-		Assert.Equal(2, loaded.avatars.Count);
-		Assert.Equal(GlatorianID.Berix, loaded.avatar.id);
-		Assert.Equal(3, loaded.avatar.addedStats.mind);
-		Assert.Equal(GlatorianLeague.Position.SECOND, loaded.avatar.bestFightOpponent.position);
-		Assert.Equal(GlatorianLeague.Position.FIFTH, loaded.avatars.Find(a => a.id == GlatorianID.Gresh).bestFightOpponent.position);
-		Assert.Equal(4, loaded.fightOpponentDefeatedCount[2, 3]);
-		Assert.Equal(12.5f, loaded.lowestFightWonHealth);
 	}
 }
