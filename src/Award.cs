@@ -7,7 +7,7 @@ public abstract class Award : MonoBehaviour
 {
 	/// <summary>
 	/// Sorts higher sortOrder first and breaks ties by name, ignoring case. A null award sorts
-	/// after a non-null one.
+	/// after a non-null one; two nulls are equal.
 	/// </summary>
 	public class Comparer : IComparer<Award>
 	{
@@ -17,6 +17,8 @@ public abstract class Award : MonoBehaviour
 				return 1;
 			} else if (x != null && y == null) {
 				return -1;
+			} else if (x == null) {
+				return 0;
 			} else {
 				if (x.sortOrder < y.sortOrder) {
 					return 1;

@@ -35,13 +35,15 @@ public class FightOpponentBeatenAward : Award
 			int maxWins = 0;
 			int totalWins = 0;
 			for (int addedStat = 0; addedStat < profile.fightOpponentDefeatedCount.GetLength(0); addedStat++) {
+				int rowWins = 0;
 				for (int oppIndex2 = 0; oppIndex2 < profile.fightOpponentDefeatedCount.GetLength(1); oppIndex2++) {
 					if (anyOpponent || oppIndex2 == oppIndex) {
 						totalWins += profile.fightOpponentDefeatedCount[addedStat, oppIndex2];
-						maxWins = Mathf.Max(maxWins, profile.fightOpponentDefeatedCount[addedStat, oppIndex2]);
+						rowWins += profile.fightOpponentDefeatedCount[addedStat, oppIndex2];
 					
 					}
 				}
+				maxWins = Mathf.Max(maxWins, rowWins);
 			}
 
 			// SAME_LEAGUE needs goal wins within a single row; ALL_LEAGUES adds up every row.

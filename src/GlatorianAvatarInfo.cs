@@ -93,7 +93,8 @@ public class GlatorianAvatarInfo : GlatorianInfo, IStorable {
 	public GlatorianInfo GetOpponent(GlatorianLeague league, GlatorianGameRank opponentRank) {
 		GlatorianAvatarInfo avatar = PlayerProfileController.get.currentProfile.avatar;
 		// Counts down from the highest Position value across league members other than the avatar,
-		// so the first such member matches SIXTH and each later one the next better place.
+		// so the first such member matches FIFTH, the lowest of a league's five opponents, and each
+		// later one the next better place. SIXTH, the starting rank, matches none.
 		int num = System.Enum.GetValues(typeof(GlatorianLeague.Position)).Length - 1;
 		
 		foreach(GlatorianInfo info in league.glatorians)

@@ -109,12 +109,14 @@ public class ShowroomTests
 		Host.Result run = Host.Run(Wins(6) + Reenter + Click("OK", 30) + On("AwardBanner") + Screen + Click("Back", 30) + Screen);
 		string[] s = Screens(run);
 		string[] awards = s[0].Split('\n').Where(l => l.StartsWith("[box]")).ToArray();
-		Assert.Contains("[label] Your collection (3/18)", s[0]);
+		Assert.Contains("[label] Your collection (4/18)", s[0]);
 		Assert.Equal(18, awards.Length);
+		// Five wins against five opponents of the first league add up to the three the rival needs.
+		Assert.Contains("[box] Rival (tooltip: Win 3 fights in one league.) (image: AwardFight) (tint 0.75 0.75 0.75)", s[0]);
 		Assert.StartsWith("[box] Champion (tooltip: Win the fifth league.) (image: AwardChampion) (tint 0.3 0.3 0.3)", awards[0]);
 		Assert.StartsWith("[box] First league medal (tooltip: Win the first league.) (image: AwardMedal) (tint 0.25 0.25 0.25)", awards[1]);
 		Assert.EndsWith("[box] Collector (tooltip: Unlock 8 awards.) (image: AwardCollector) (tint 0.3 0.3 0.3)", awards[17]);
-		Assert.Equal(3, awards.Count(a => !a.EndsWith("(tint 0.3 0.3 0.3)")));
+		Assert.Equal(4, awards.Count(a => !a.EndsWith("(tint 0.3 0.3 0.3)")));
 		Assert.DoesNotContain("[box]", s[1]);
 	}
 
@@ -130,7 +132,7 @@ public class ShowroomTests
 
 		Host.Result all = Host.Run(Wins(25) + Reenter + Screen + Click("OK", 100) + Screen);
 		s = Screens(all);
-		Assert.Contains("[label] You unlocked 6 new awards!", s[0]);
+		Assert.Contains("[label] You unlocked 7 new awards!", s[0]);
 		// The avatar's banner and each beaten opponent's drop once: 1 + 5.
 		Assert.Equal(6, s[0].Split("[sound] Book flip").Length - 1);
 		Assert.Contains("scene Credits", s[1]);
