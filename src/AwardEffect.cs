@@ -5,8 +5,8 @@ public class AwardEffect : MonoBehaviour {
 	public ParticleEmitter effect;
 	public string signal = "ShowAwardEffect";
 	
-	// Use this for initialization
-	void Start () {
+	// Listens for the signal while enabled.
+	void OnEnable () {
 		GameController.get.signalEvent += Signal;
 	}
 	

@@ -13,8 +13,11 @@ public class FightFlow : MonoBehaviour {
 
 
     private void Start() {
-        GameController.get.signalEvent += Signal;
         SendStateSignal(chooseOpponentState);
+    }
+
+    void OnEnable() {
+        GameController.get.signalEvent += Signal;
     }
 
     void OnDisable() {

@@ -6,8 +6,11 @@ public class HideUnlessLeague : MonoBehaviour {
 	public bool alwaysOn = false;
 	
 	void Start() {
-		GameController.get.signalEvent += Signal;
 		SetVisibility();
+	}
+	
+	void OnEnable() {
+		GameController.get.signalEvent += Signal;
 	}
 	
 	void OnDisable() {

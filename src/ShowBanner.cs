@@ -9,9 +9,11 @@ public class ShowBanner : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		GameController.get.signalEvent += Signal;
-		
 		SetVisibility();
+	}
+	
+	void OnEnable() {
+		GameController.get.signalEvent += Signal;
 	}
 	
 	void OnDisable() {

@@ -16,4 +16,25 @@ public class RuleTests
 		Assert.Same(award, awards[0]);
 		Assert.Equal(0, new Award.Comparer().Compare(null, null));
 	}
+
+	[Fact]
+	public void BannerStillFollowsTheSelectionAfterBeingDisabledAndEnabled()
+	{
+		Storage.directory = "/";
+		Application.persistentDataPath = Host.NewSave();
+		GameObject go = new GameObject("Banner");
+		MeshRenderer renderer = go.AddComponent<MeshRenderer>();
+		ShowBanner banner = go.AddComponent<ShowBanner>();
+		banner.glatorianID = GlatorianID.Berix;
+		Engine.Step();
+		// Berix is neither the avatar nor beaten: Start hides the banner.
+		Assert.False(renderer.enabled);
+
+		renderer.enabled = true;
+		banner.enabled = false;
+		banner.enabled = true;
+		GameController.get.SendSignal("GlatorianSelected");
+		Assert.False(renderer.enabled);
+		Object.Destroy(go);
+	}
 }
