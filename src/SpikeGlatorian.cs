@@ -38,6 +38,9 @@ public class SpikeGlatorian : Agent {
 		}
 		private set {
 			_state = value;
+			// Any state but STUNNED gives the collider back, also when it cuts a stun short.
+			if (value != State.STUNNED)
+				puppetCollider.isTrigger = false;
 		}
 	}
 	
@@ -147,7 +150,7 @@ public class SpikeGlatorian : Agent {
 	public void Move(Vector3 direction) {
 		state = State.MOVE;
 		// Moving cancels a running stun or throw coroutine, so a Move call during a stun ends the
-		// stun early and leaves the collider as it was.
+		// stun early.
 		StopAllCoroutines();
 		if (!animationController.IsPlaying(moveAnimation)) {
 			BlendAnimation(moveAnimation, blendTime);

@@ -259,6 +259,8 @@ public class SpikeGlatorianAI : MonoBehaviour {
                     SpikeController.get.Tackle(me);
                     nextTime[0] = currentTime + delay;
                 }
+            } else {
+                lastTime = Time.realtimeSinceStartup;
             }
 
             yield return 0;

@@ -40,6 +40,7 @@ public class SpikeThornax : MonoBehaviour
 		}
 		if(collision.gameObject.layer == Globals.SpikeGoalLayer && !caught)
 		{
+			caught = true;
 			SpikeController.get.ScoreGoal(collision.transform);
 			Destroy(gameObject);
 			return;

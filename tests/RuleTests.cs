@@ -37,4 +37,18 @@ public class RuleTests
 		Assert.False(renderer.enabled);
 		Object.Destroy(go);
 	}
+
+	[Fact]
+	public void AnyStateThatEndsAStunGivesTheColliderBack()
+	{
+		GameObject go = new GameObject("Stunned");
+		SpikeGlatorian glatorian = go.AddComponent<SpikeGlatorian>();
+		glatorian.templateID = TemplateID.Gresh;
+		glatorian.TackleImpact();
+		Assert.True(glatorian.puppetCollider.isTrigger);
+		// Idle cancels the stun's coroutine before it restores the collider.
+		glatorian.Idle();
+		Assert.False(glatorian.puppetCollider.isTrigger);
+		Object.Destroy(go);
+	}
 }
