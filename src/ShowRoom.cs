@@ -236,15 +236,19 @@ public class ShowRoom : MonoBehaviour
 
 	void Start()
 	{
-		// OnDisable removes this handler again.
-		GameController.get.signalEvent += Signal;
-
 		CreatePlayerModel();
 
 		AwardController.get.UpdateNewAwards();
 		CheckForNewAwards();
 
 		StartCoroutine("SaveGame");
+	}
+
+
+	void OnEnable()
+	{
+		// OnDisable removes this handler again.
+		GameController.get.signalEvent += Signal;
 	}
 
 
